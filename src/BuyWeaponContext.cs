@@ -1,0 +1,8 @@
+using ZendaRa;
+
+public class BuyWeaponContext : BaseContext
+{
+    public BuyWeaponContext() : base(Singleton<UIManager>.Instance.GetUIType("BuyWeaponView"))
+    {
+    }
+}

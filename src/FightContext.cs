@@ -1,0 +1,9 @@
+using UnityEngine;
+using ZendaRa;
+
+public class FightContext : BaseContext
+{
+	public FightContext():base(Singleton<UIManager>.Instance.GetUIType("FightView"))
+	{
+	}
+}

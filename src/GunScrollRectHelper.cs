@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using ZendaRa;
+using MovementEffects;
+
+public class GunScrollRectHelper : MonoBehaviour
+{
+}

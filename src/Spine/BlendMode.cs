@@ -1,0 +1,3 @@
+namespace Spine {
+public enum BlendMode { Normal, Additive, Multiply, Screen }
+}

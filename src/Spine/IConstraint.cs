@@ -1,0 +1,5 @@
+namespace Spine {
+	public interface IConstraint : IUpdatable {
+		int Order { get; }
+	}
+}

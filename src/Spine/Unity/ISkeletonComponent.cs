@@ -1,0 +1,6 @@
+namespace Spine.Unity {
+		public interface ISkeletonComponent {
+		SkeletonDataAsset SkeletonDataAsset { get; }
+		Skeleton Skeleton { get; }
+	}
+}

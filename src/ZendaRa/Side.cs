@@ -1,0 +1,15 @@
+namespace ZendaRa
+{
+    public enum Side
+    {
+        Null,
+        Top,
+        Bottom,
+        Right,
+        Left,
+        TopRight,
+        TopLeft,
+        BottomRight,
+        BottomLeft
+    }
+}

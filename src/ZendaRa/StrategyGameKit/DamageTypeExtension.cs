@@ -1,0 +1,12 @@
+using System;
+
+namespace ZendaRa.StrategyGameKit
+{
+    public static class DamageTypeExtension
+    {
+        public static String AsString(this DamageType type)
+        {
+            return type.ToString();
+        }
+    }
+}
