@@ -1,0 +1,14 @@
+namespace UnityEngine { public class Placeholder {} }
+namespace UnityEngine.UI { public class Placeholder {} }
+namespace UnityEngine.EventSystems { public class Placeholder {} }
+namespace UnityEngine.Events { public class Placeholder {} }
+namespace UnityEngine.SocialPlatforms { public class Placeholder {} }
+namespace UnityEngine.SceneManagement { public class Placeholder {} }
+namespace DG.Tweening { public class Placeholder {} }
+namespace Spine.Unity { public class Placeholder {} }
+namespace Spine.Unity.Modules { public class Placeholder {} }
+namespace GooglePlayGames { public class Placeholder {} }
+namespace GooglePlayGames.BasicApi { public class Placeholder {} }
+namespace GooglePlayGames.BasicApi.SavedGame { public class Placeholder {} }
+namespace Mono.Data.Sqlite { public class Placeholder {} }
+namespace ZendaRa.StrategyGameKit { public class Placeholder {} }
