@@ -1,4 +1,5 @@
 using UnityEngine;
+using ZendaRa;
 
 public class DamageBoxGizmo : MonoBehaviour
 {

@@ -423,7 +423,7 @@ public class FightSceneManager : MonoBehaviour
 		
 		Character character = player.GetComponent<Character>();
 		character.Initialize(CharacterType.Player, "0");
-        CameraMoveFollow.Instance.SetCameraMode(CameraMode.FollowTarget, player.transform);
+        CameraMove.Instance.SetCameraMode(CameraMode.FollowTarget, player.transform);
 		return character;
 	}
 

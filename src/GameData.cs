@@ -186,7 +186,7 @@ public class GameData : XJScriptableObject
         /// <summary>
         /// 相机随动配置
         /// </summary>
-        public CameraMoveWithPlayerConfig cameraMoveConfig;
+        public CameraMoveToPlayerConfig cameraMoveConfig;
 
         /// <summary>
         /// 教学关的步骤

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ZendaRa;
 
 /// <summary>
 /// 子弹盒子显示辅助类

@@ -69,8 +69,8 @@ public class UserInput : MonoBehaviour
 
     Vector3 ScreenToWorld(Vector3 tAxis)
     {
-        tAxis.z = CameraMoveFollow.CameraDistance;
-        Vector3 getAxis = CameraMoveFollow.Instance.MainCamera.ScreenToWorldPoint(tAxis);
+        tAxis.z = CameraMove.CameraDistance;
+        Vector3 getAxis = CameraMove.Instance.MainCamera.ScreenToWorldPoint(tAxis);
         return getAxis;
     }
 }

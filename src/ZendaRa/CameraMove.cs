@@ -80,6 +80,17 @@ namespace ZendaRa
         private float goldDividingLine;
 
 
+        /// <summary>
+        /// z distance from the camera (placed at z = -10) to the z = 0 plane where the fight
+        /// happens, for ScreenToWorldPoint.
+        /// </summary>
+        public const float CameraDistance = 10f;
+
+        public Camera MainCamera
+        {
+            get { return mainCamera; }
+        }
+
         public CameraMode CameraMode
         {
             get { return cameraMode; }

@@ -11,14 +11,6 @@ using UnityEngine;
 
 namespace ZendaRa
 {
-    public enum ClaimTimerType
-    {
-        Chest,
-        Crit,
-        FreeDaily,
-        Revive,
-        Max
-    }
     [Serializable]
     public class ClaimTimerObject
     {

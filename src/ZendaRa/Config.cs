@@ -109,6 +109,7 @@ namespace ZendaRa
     public enum LoadEvenetType
     {
         SUCCESS, //加载成功
+        START_LOADING,
         NETWORK_TIMEOUT,    //network连接失败
         SERVER_ERROR,       //服务器出错
     }

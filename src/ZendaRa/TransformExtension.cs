@@ -1,6 +1,6 @@
 /*
- * Transform helpers for clearing a parent's children and for instantiating a prefab as a named
- * child.
+ * Transform helpers for clearing a parent's children, for instantiating a prefab as a named
+ * child and for asking whether a component is present.
  */
 using UnityEngine;
 
@@ -43,6 +43,14 @@ namespace ZendaRa
 
 	        return result;
 	    }
+
+		/// <summary>
+		/// Whether the transform's object has a component of type T
+		/// </summary>
+		public static bool HasComponent<T>(this Transform trans) where T : Component
+		{
+			return trans.GetComponent<T>() != null;
+		}
 
 	}
 }

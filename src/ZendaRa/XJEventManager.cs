@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace ZendaRa
 {
-    public class XJEventManager
+    public class XJEventManager : Singleton<XJEventManager>
     {
         /// <summary>
         /// 游戏中事件的字典

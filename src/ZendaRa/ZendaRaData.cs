@@ -108,6 +108,7 @@ namespace ZendaRa
         public ClaimTimerObject[] claimTimerArray;
         public SceneTransitionConfig sceneTransitionConfig;
         public PluginManagerConfig pluginManagerConfig;
+        public string timeServerUrl;
         public UIConfig[] uiConfig;
         public FontConfig fontConfig;
         public override void Init()

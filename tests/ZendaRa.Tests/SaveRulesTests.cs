@@ -22,7 +22,8 @@ public class SaveRulesTests
     public void ProfileAndWeaponAreReadBackByAFreshObject()
     {
         FreshData();
-        var profile = new ProfileData { id = "1" };
+        // As the GameData asset gives it: every string set.
+        var profile = JsonUtility.FromJson<ProfileData>("{\"id\":\"1\",\"currWeaponId\":\"101\"}");
         profile.Init();
         profile.Coin = 250;
         profile.CurrWeaponId = "103";
@@ -31,7 +32,7 @@ public class SaveRulesTests
         weapon.Init();
         weapon.Own = true;
 
-        var readProfile = new ProfileData { id = "1" };
+        var readProfile = JsonUtility.FromJson<ProfileData>("{\"id\":\"1\",\"currWeaponId\":\"101\"}");
         readProfile.Init();
         var readWeapon = new WeaponData { weaponId = "103" };
         readWeapon.Init();

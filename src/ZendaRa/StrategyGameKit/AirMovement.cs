@@ -102,13 +102,13 @@ namespace ZendaRa.StrategyGameKit
             {
                 case Direction.Left:
                     character.SetVelocityX(-speed);
-                    // Horizontal steps move the transform directly by speed times frame time,
-                    // without the collision check used for the vertical step.
-                    character.Translate(-speed * TimeManager.FrameTime, 0);
+                    // Horizontal steps move the transform by speed times frame time in the
+                    // character's own space; the vertical step below moves in world space.
+                    character.Translate(-speed * TimeManager.FrameTime, 0, false);
                     break;
                 case Direction.Right:
                     character.SetVelocityX(speed);
-                    character.Translate(speed * TimeManager.FrameTime, 0);
+                    character.Translate(speed * TimeManager.FrameTime, 0, false);
                     break;
                 default:
                     character.SetVelocityX(0);
@@ -148,8 +148,8 @@ namespace ZendaRa.StrategyGameKit
                 }
             }
 
-            // Only the vertical step asks for collision detection.
-            character.Translate(0, character.Velocity.y * TimeManager.FrameTime, detectCollisions: true);
+            // The vertical step is applied in world space, so the rise and fall stay vertical.
+            character.Translate(0, character.Velocity.y * TimeManager.FrameTime, true);
         }
         #endregion
         #endregion

@@ -81,7 +81,7 @@ namespace ZendaRa.StrategyGameKit
                 AudioManager.Instance.PlayTone((ToneType) System.Enum.Parse(typeof(ToneType), e.Data.name));
             // The camera shake fires only in Practice mode and only for events whose name contains
             // zhenpin.
-            if (GameData.Instance.gameMode == GameMode.Practice && e.Data.name.Contains("zhenpin"))
+            if (GameData.Instance.gameMode == GameMode.PracticeMode && e.Data.name.Contains("zhenpin"))
             {
                 Camera.main.transform.GetComponent<CameraMove>().SetCameraSmallShake();
             }

@@ -23,8 +23,8 @@ namespace ZendaRa.StrategyGameKit
         void Update()
         {
             if (TimeManager.Instance.IsPaused || character.State == CharacterState.Dead) return;
-            // In guide mode, aiming is locked while the tutorial is at its Move step.
-            if (GameData.Instance.gameMode == GameMode.Guide && GameData.Instance.dataUnion.teacherStep == TeacherStep.Move) return;
+            // In practice mode, aiming is locked while the tutorial is at its Move step.
+            if (GameData.Instance.gameMode == GameMode.PracticeMode && GameData.Instance.dataUnion.teacherStep == TeacherStep.Move) return;
             Vector3 fingerPosition = Input.mousePosition;
             float dis = 0;
             for (var i = 0; i < Input.touchCount; ++i)

@@ -161,8 +161,8 @@ namespace ZendaRa.StrategyGameKit
 
         protected Vector3 ScreenToWorld(Vector3 tAxis)
         {
-            tAxis.z = CameraMoveFollow.CameraDistance;
-            var targetPos = CameraMoveFollow.Instance.MainCamera.ScreenToWorldPoint(tAxis);
+            tAxis.z = CameraMove.CameraDistance;
+            var targetPos = CameraMove.Instance.MainCamera.ScreenToWorldPoint(tAxis);
             return targetPos;
         }
 

@@ -41,7 +41,7 @@ namespace ZendaRa.StrategyGameKit
                 return;
             }
 
-            if (GameData.Instance.gameMode == GameMode.Teaching)
+            if (GameData.Instance.gameMode == GameMode.PracticeMode)
             {
                 switch (GameData.Instance.dataUnion.teacherStep)
                 {

@@ -38,7 +38,7 @@ namespace ZendaRa.StrategyGameKit
 										|| character.moveDirection.groundType == GroundMovementType.GroundUpDownShift) {
 										state1 = AnimationState.opponent_run;
 								}
-								if (character.moveDirection.groundType == GroundMovementType.None) {
+								if (character.moveDirection.groundType == GroundMovementType.GroundStop) {
 									state1 = AnimationState.opponent_tou_shouji;
 								}
 								return state1;
@@ -47,10 +47,10 @@ namespace ZendaRa.StrategyGameKit
 		
 				public override  bool DoMove ()
 				{
-						// GroundWalk uses MinSpeed and every other type uses MaxSpeed, but None
+						// GroundWalk uses MinSpeed and every other type uses MaxSpeed, but GroundStop
 						// forces 0, so a stopped opponent still runs the facing logic below.
 						float speed = character.moveDirection.groundType == GroundMovementType.GroundWalk ? character.MinSpeed : character.MaxSpeed;
-						if (character.moveDirection.groundType == GroundMovementType.None) {
+						if (character.moveDirection.groundType == GroundMovementType.GroundStop) {
 								speed = 0;
 						}
 			

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Spine.Unity;
-using strange.extensions.mediation.impl;
 
 namespace ZendaRa.StrategyGameKit
 {
@@ -23,7 +22,7 @@ namespace ZendaRa.StrategyGameKit
                 return;
             }
 
-            if (GameData.Instance.gameMode == GameMode.STORY_MODE && GameData.Instance.dataUnion.teacherStep == TeacherStep.Move)
+            if (GameData.Instance.gameMode == GameMode.PracticeMode && GameData.Instance.dataUnion.teacherStep == TeacherStep.Move)
             {
                 return;
             }

@@ -1,0 +1,84 @@
+// Stand-in for UnityEngine.Events (UnityEvent, UnityEvent<T0>, UnityAction) (Unity engine).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    // Runtime listeners only (no persistent calls); they are not serialized, so a copy made by
+    // Instantiate starts with none, as in Unity.
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [NonSerialized] private List<Delegate> listeners;
+
+        protected void AddDelegate(Delegate call)
+        {
+            if (call == null)
+            {
+                return;
+            }
+            if (listeners == null)
+            {
+                listeners = new List<Delegate>();
+            }
+            listeners.Add(call);
+        }
+
+        protected void RemoveDelegate(Delegate call)
+        {
+            if (listeners != null)
+            {
+                listeners.Remove(call);
+            }
+        }
+
+        public void RemoveAllListeners()
+        {
+            if (listeners != null)
+            {
+                listeners.Clear();
+            }
+        }
+
+        // A snapshot, so listeners added or removed during Invoke take effect from the next call.
+        protected Delegate[] Snapshot()
+        {
+            return listeners == null ? Array.Empty<Delegate>() : listeners.ToArray();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { AddDelegate(call); }
+
+        public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
+
+        public void Invoke()
+        {
+            foreach (Delegate d in Snapshot())
+            {
+                ((UnityAction)d)();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
+
+        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate d in Snapshot())
+            {
+                ((UnityAction<T0>)d)(arg0);
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for UnityEngine.Camera (Unity engine): the screen <-> world mapping; draws nothing.
+using System;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        // Defaults of a 2D project's camera.
+        public bool orthographic = true;
+        public float orthographicSize = 5f;
+        public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
+        public float farClipPlane = 1000f;
+        public float depth = -1f;
+        public int cullingMask = -1;
+        public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
+
+        float aspectOverride = -1f;
+
+        // The first enabled camera on an active object tagged "MainCamera".
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera cam in FindObjectsOfType<Camera>())
+                    if (cam.enabled && cam.gameObject.tag == "MainCamera")
+                        return cam;
+                return null;
+            }
+        }
+
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+
+        public float aspect
+        {
+            get => aspectOverride > 0f ? aspectOverride : (float)pixelWidth / Math.Max(pixelHeight, 1);
+            set => aspectOverride = value;
+        }
+
+        // Half the view's height in world units at a distance along the camera's forward axis.
+        float HalfHeight(float distance) =>
+            orthographic ? orthographicSize : distance * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+
+        // Screen pixels (z = distance from the camera) to world space.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float h = HalfHeight(position.z);
+            var local = new Vector3((position.x / pixelWidth * 2f - 1f) * h * aspect, (position.y / pixelHeight * 2f - 1f) * h, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        // World space to screen pixels; z is the distance in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float h = HalfHeight(local.z);
+            if (h == 0f)
+                return new Vector3(pixelWidth / 2f, pixelHeight / 2f, local.z);
+            return new Vector3((local.x / (h * aspect) + 1f) * 0.5f * pixelWidth, (local.y / h + 1f) * 0.5f * pixelHeight, local.z);
+        }
+    }
+}

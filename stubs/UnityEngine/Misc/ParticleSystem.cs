@@ -1,0 +1,45 @@
+// Stand-in for UnityEngine.ParticleSystem (Unity engine): keeps its play state; no particles are made.
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        private bool playing;
+        private bool paused;
+
+        public bool isPlaying { get { return playing && !paused; } }
+        public bool isPaused { get { return paused; } }
+        public bool isStopped { get { return !playing; } }
+
+        // withChildren: the call also reaches every ParticleSystem below, as in Unity.
+        public void Play(bool withChildren = true)
+        {
+            foreach (ParticleSystem ps in Systems(withChildren))
+            {
+                ps.playing = true;
+                ps.paused = false;
+            }
+        }
+
+        public void Pause(bool withChildren = true)
+        {
+            foreach (ParticleSystem ps in Systems(withChildren))
+            {
+                ps.paused = ps.playing;
+            }
+        }
+
+        public void Stop(bool withChildren = true)
+        {
+            foreach (ParticleSystem ps in Systems(withChildren))
+            {
+                ps.playing = false;
+                ps.paused = false;
+            }
+        }
+
+        ParticleSystem[] Systems(bool withChildren)
+        {
+            return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
+        }
+    }
+}
