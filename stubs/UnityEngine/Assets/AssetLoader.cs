@@ -408,6 +408,17 @@ namespace UnityEngine
             // Assemblies referenced but not touched yet (the game's, before any of its types ran).
             var seen = new HashSet<string>();
             var queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic));
+            // As Unity's player loads the game's script assemblies, whatever the host references.
+            foreach (var file in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll").Where(f => !IsSystem(System.IO.Path.GetFileName(f))))
+            {
+                try
+                {
+                    queue.Enqueue(Assembly.LoadFrom(file));
+                }
+                catch (Exception)
+                {
+                }
+            }
             while (queue.Count > 0)
             {
                 var a = queue.Dequeue();
