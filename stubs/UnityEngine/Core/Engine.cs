@@ -35,6 +35,11 @@ namespace UnityEngine
         // Fresh state: every live scene object counts as destroyed, nothing is called.
         internal static void Clear()
         {
+            // As the player quits: the live objects get OnDisable and OnDestroy first.
+            foreach (var root in roots.ToArray())
+            {
+                Call(() => DestroyNow(root));
+            }
             foreach (var go in SceneObjects(true))
             {
                 go.m_Destroyed = true;
