@@ -35,13 +35,13 @@ public class AdsDisplay : MonoBehaviour
     private void OnEnable()
     {
         Refresh();
-        GameData.Instance.profileData.adsRefreshEvent += Refresh;
+        GameData.Instance.profileData.videoCoinRefreshEvent += Refresh;
     }
     private void OnDisable()
     {
         if (GameData.Instance != null)
         {
-            GameData.Instance.profileData.adsRefreshEvent -= Refresh;
+            GameData.Instance.profileData.videoCoinRefreshEvent -= Refresh;
         }
     }
 

@@ -149,7 +149,7 @@ public class FightView : BaseView
                 process = 100;
                 break;
             case GameMode.BossMode:
-                process = GameData.Instance.profileData.CurrBossProcess + 200;
+                process = GameData.Instance.dataUnion.currEnterProcess + 200;
                 break;
             case GameMode.EndlessMode:
                 process = 1000;

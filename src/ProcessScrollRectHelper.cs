@@ -87,6 +87,7 @@ public class ProcessScrollRectHelper : MonoBehaviour
 			GameObject go = ZendaRa.ResourceManager.Instance.GetObjectFromPool ("View/HomeScene/Process_item", true, 200, null, false);
 			Text Tip = go.transform.Find ("item/Text").GetComponent<Text> ();
 			go.transform.SetParent (items, false);
+			go.GetComponent<ProcessItemManager> ().Init (i <= currProcess - 1);
 			if (i <= currProcess - 2) {
 				
 				go.transform.localPosition = new Vector3 (-middleSpace + (currProcess - i - 2) * (-itemSpace), 0, 0);

@@ -1,6 +1,6 @@
 /*
  * Receives hits on one body part of a character. It pushes the character back, plays a hit effect,
- * and marks the character dead once its blood is gone. The effects it spawns are kept so
+ * hands the damage to the character and marks it dead once its blood is gone. The effects it spawns are kept so
  * DestroyEffect can hand them back to the pool later.
  */
 using System.Collections.Generic;
@@ -88,6 +88,11 @@ namespace ZendaRa.StrategyGameKit
             }
 
             #endregion
+
+            // The hit takes the shot's attack value times the box's rate from the character.
+            info.CharacterPart = part;
+            info.BoneName = name;
+            character.Damage(info, info.ProjectileData != null ? info.ProjectileData.attackValue * boxData.damageRate : boxData.damageRate);
 
             // This check runs after the push and the effect, so a killing hit still shows both.
             if (character.Blood <= 0)
