@@ -57,12 +57,13 @@ public class FightTests
         Assert.DoesNotContain("PlotAnimation", Play.Screen);
         Assert.EndsWith("\"" + stage.monsterNum + "\"", Line("residueCountsText"));
         Assert.EndsWith("\"" + (stage.limitTime - 4) + "s\"", Line("lab_time"));
-        Assert.EndsWith("\"30\"", Line("lab_weapon_num"));
+        WeaponData weapon = GameData.Instance.weaponDataDictionary[GameData.Instance.profileData.CurrWeaponId];
+        Assert.EndsWith("\"" + weapon.maxBulletNum + "\"", Line("lab_weapon_num"));
         int coins = GameData.Instance.profileData.Coin;
 
         Throw();
-        Assert.EndsWith("\"29\"", Line("lab_weapon_num"));
-        Assert.EndsWith("BloodText/HUDText_-8 \"-8\"", Line("HUDText_-8"));
+        Assert.EndsWith("\"" + (weapon.maxBulletNum - 1) + "\"", Line("lab_weapon_num"));
+        Assert.EndsWith("\"-" + weapon.attackValue + "\"", Line("BloodText/HUDText_-" + weapon.attackValue));
         for (int i = 0; i < 29 && Line("WinView") == null; i++)
         {
             Throw();
@@ -70,14 +71,14 @@ public class FightTests
         Host.Wait(3);
         int reward = stage.monsterNum * GameData.Instance.npcDataDictionary["1"].provideCoin + stage.firstFinishReward;
         Assert.EndsWith("\"" + Play.Text("82") + "\"", Line("lab_win"));
-        Assert.EndsWith("WinView/bg/Day \"DAY1\"", Line("WinView/bg/Day"));
+        Assert.EndsWith("\"DAY1\"", Line("WinView/bg/Day"));
         Assert.EndsWith("\"" + reward + "\"", Line("lab_coin_num"));
         Assert.Equal(coins + reward, GameData.Instance.profileData.Coin);
         Assert.Equal(2, GameData.Instance.profileData.CurrBossProcess);
     }
 
     [Fact]
-    public void AfterTheFightDoubleNextReviveRestartAndWeapon()
+    public void AfterTheFightDoubleNextReviveRestartAndBack()
     {
         DayOne(data => data.stageDataList.Find(s => s.id == "201").monsterNum = 1);
         SkipStory();
@@ -114,7 +115,7 @@ public class FightTests
         Assert.EndsWith("\"DAY2\"", Line("FightView/bg/Day"));
         Assert.Null(Line("FailView"));
         Host.Wait(20);
-        Host.Click("btn_weapon_choose");
+        Host.Click("btn_back");
         Host.Wait(5);
         Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
     }

@@ -1,6 +1,8 @@
 // Starts the game headless for a test, as examples/Player does, and reads what it shows and logs.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using ZendaRa;
 
@@ -8,11 +10,16 @@ public static class Play
 {
     public static StringWriter Log;
 
+    // The game's static state (values, engine objects, events) as a new process has it, put back
+    // before every start.
+    static Dictionary<FieldInfo, object> statics;
+
     // A fresh data folder (or the given one) and the start scene; pastFirstPlay skips the practice
     // fight; beforeScene may change the loaded assets first.
     public static string Start(string data = null, bool pastFirstPlay = false, Action beforeScene = null)
     {
         data = data ?? Path.Combine(Path.GetTempPath(), "zr-play-" + Guid.NewGuid().ToString("N"));
+        ResetStatics();
         Log = new StringWriter();
         Host.Output = Log;
         Host.Reset(data);
@@ -36,6 +43,32 @@ public static class Play
         Host.Click("Play_Button");
         Host.Wait(5);
         return data;
+    }
+
+    static void ResetStatics()
+    {
+        if (statics == null)
+        {
+            statics = new Dictionary<FieldInfo, object>();
+            foreach (Type type in typeof(GameData).Assembly.GetTypes())
+            {
+                if (!type.ContainsGenericParameters)
+                {
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        Type t = field.FieldType;
+                        if (!field.IsLiteral && !field.IsInitOnly && (t.IsValueType || typeof(UnityEngine.Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t)))
+                        {
+                            statics[field] = field.GetValue(null);
+                        }
+                    }
+                }
+            }
+        }
+        foreach (var pair in statics)
+        {
+            pair.Key.SetValue(null, pair.Value);
+        }
     }
 
     public static string Screen

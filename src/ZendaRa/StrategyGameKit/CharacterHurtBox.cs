@@ -1,7 +1,7 @@
 /*
  * Receives hits on one body part of a character. It pushes the character back, plays a hit effect,
- * hands the damage to the character and marks it dead once its blood is gone. The effects it spawns are kept so
- * DestroyEffect can hand them back to the pool later.
+ * hands the damage to the character and marks it dead once its blood is gone. The effects it
+ * spawns are kept so DestroyEffect can hand them back to the pool later.
  */
 using System.Collections.Generic;
 using UnityEngine;
