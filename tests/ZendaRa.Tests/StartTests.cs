@@ -75,12 +75,16 @@ public class StartTests
     }
 
     [Fact]
-    public void NoServerAnswerShowsTheTimeoutAndAddsNoManagers()
+    public void NoServerAnswerShowsTheTimeoutAndAnEmptyOneNothingBothAddNoManagers()
     {
         var framework = StartWithServer(null);
         Assert.Contains("describe \"" + Play.Text("2") + "\"", Play.Screen);
         Assert.Null(framework.GetComponent<AudioManager>());
         Assert.Null(framework.GetComponent<PluginManager>());
+
+        framework = StartWithServer("");
+        Assert.DoesNotContain("describe", Play.Screen);
+        Assert.Null(framework.GetComponent<AudioManager>());
     }
 
     [Fact]
