@@ -27,6 +27,7 @@ public class PracticeEndlessTests
         Host.TouchDown(int.Parse(arm[0]) + 500, int.Parse(arm[1]) + 200);
         Host.Wait(seconds);
         Host.TouchUp();
+        Host.Wait(0.1f);
     }
 
     // A shot as jobs.md aims it: down at the arm, drag back past 3.5 units, hold, release.
@@ -96,8 +97,9 @@ public class PracticeEndlessTests
             Shoot();
             int n = GameData.Instance.dataUnion.currEndlessKillNum;
             counted |= n > 0 && Play.Screen.Contains("lab_kill_num \"" + n + "\"");
-            tougher |= UnityEngine.Object.FindObjectsOfType<Character>().Any(c => c.NpcData != null && c.MaxBlood > c.NpcData.health);
-            boss |= Line("Boss_state(Clone)") != null;
+            var npcs = UnityEngine.Object.FindObjectsOfType<Character>().Where(c => c.NpcData != null);
+            tougher |= npcs.Any(c => c.MaxBlood > c.NpcData.health);
+            boss |= npcs.Any(c => c.NpcData.npcType == NPCType.Boss);
         }
         Host.Wait(3);
         int kills = GameData.Instance.dataUnion.currEndlessKillNum;
