@@ -27,24 +27,6 @@ public class FightTests
         }
     }
 
-    // The screen line of the object whose path ends with end.
-    static string Line(string end)
-    {
-        return Array.Find(Play.Screen.Split('\n'), l => l.Split(' ')[0].EndsWith(end));
-    }
-
-    // A throw as jobs.md aims it: down at the arm, drag back past 3.5 units, hold, release.
-    static void Throw(int dx = -480, int dy = -50)
-    {
-        string[] arm = Host.Where("dabi0_1").Split(' ');
-        int x = int.Parse(arm[0]), y = int.Parse(arm[1]);
-        Host.TouchDown(x, y);
-        Host.TouchMove(x + dx, y + dy);
-        Host.Wait(0.3f);
-        Host.TouchUp();
-        Host.Wait(0.6f);
-    }
-
     [Fact]
     public void DayOneTellsTheStoryThenThrowsKillAndWin()
     {
@@ -55,24 +37,24 @@ public class FightTests
         Host.Wait(4);
         StageData stage = GameData.Instance.copyDataDictionary["201"];
         Assert.DoesNotContain("PlotAnimation", Play.Screen);
-        Assert.EndsWith("\"" + stage.monsterNum + "\"", Line("residueCountsText"));
-        Assert.EndsWith("\"" + (stage.limitTime - 4) + "s\"", Line("lab_time"));
+        Assert.EndsWith("\"" + stage.monsterNum + "\"", Play.Line("residueCountsText"));
+        Assert.EndsWith("\"" + (stage.limitTime - 4) + "s\"", Play.Line("lab_time"));
         WeaponData weapon = GameData.Instance.weaponDataDictionary[GameData.Instance.profileData.CurrWeaponId];
-        Assert.EndsWith("\"" + weapon.maxBulletNum + "\"", Line("lab_weapon_num"));
+        Assert.EndsWith("\"" + weapon.maxBulletNum + "\"", Play.Line("lab_weapon_num"));
         int coins = GameData.Instance.profileData.Coin;
 
-        Throw();
-        Assert.EndsWith("\"" + (weapon.maxBulletNum - 1) + "\"", Line("lab_weapon_num"));
-        Assert.EndsWith("\"-" + weapon.attackValue + "\"", Line("BloodText/HUDText_-" + weapon.attackValue));
-        for (int i = 0; i < 29 && Line("WinView") == null; i++)
+        Play.Shoot();
+        Assert.EndsWith("\"" + (weapon.maxBulletNum - 1) + "\"", Play.Line("lab_weapon_num"));
+        Assert.EndsWith("\"-" + weapon.attackValue + "\"", Play.Line("BloodText/HUDText_-" + weapon.attackValue));
+        for (int i = 0; i < 29 && Play.Line("WinView") == null; i++)
         {
-            Throw();
+            Play.Shoot();
         }
         Host.Wait(3);
         int reward = stage.monsterNum * GameData.Instance.npcDataDictionary["1"].provideCoin + stage.firstFinishReward;
-        Assert.EndsWith("\"" + Play.Text("82") + "\"", Line("lab_win"));
-        Assert.EndsWith("\"DAY1\"", Line("WinView/bg/Day"));
-        Assert.EndsWith("\"" + reward + "\"", Line("lab_coin_num"));
+        Assert.EndsWith("\"" + Play.Text("82") + "\"", Play.Line("lab_win"));
+        Assert.EndsWith("\"DAY1\"", Play.Line("WinView/bg/Day"));
+        Assert.EndsWith("\"" + reward + "\"", Play.Line("lab_coin_num"));
         Assert.Equal(coins + reward, GameData.Instance.profileData.Coin);
         Assert.Equal(2, GameData.Instance.profileData.CurrBossProcess);
     }
@@ -83,37 +65,37 @@ public class FightTests
         DayOne(data => data.stageDataList.Find(s => s.id == "201").monsterNum = 1);
         SkipStory();
         Host.Wait(4);
-        for (int i = 0; i < 10 && Line("WinView") == null; i++)
+        for (int i = 0; i < 10 && Play.Line("WinView") == null; i++)
         {
-            Throw();
+            Play.Shoot();
         }
         Host.Wait(3);
         int coins = GameData.Instance.profileData.Coin, reward = GameData.Instance.dataUnion.currCoinReward;
-        Assert.EndsWith("\"" + Play.Text("93") + "\"", Line("btn_special/Text"));
+        Assert.EndsWith("\"" + Play.Text("93") + "\"", Play.Line("btn_special/Text"));
         Host.Click("btn_special");
         Host.Wait(3);
         Assert.Equal(coins + reward, GameData.Instance.profileData.Coin);
-        Assert.Null(Line("btn_special"));
+        Assert.Null(Play.Line("btn_special"));
 
         // Day 2, where the monsters come through: revived once, then no more.
         Host.Click("btn_next");
         Host.Wait(20);
-        Assert.EndsWith("\"DAY2\"", Line("FailView/bg/Day"));
-        Assert.EndsWith("\"" + Play.Text("87") + "\"", Line("lab_fail"));
-        Assert.EndsWith("\"" + Play.Text("94") + "\"", Line("btn_special/Text"));
+        Assert.EndsWith("\"DAY2\"", Play.Line("FailView/bg/Day"));
+        Assert.EndsWith("\"" + Play.Text("87") + "\"", Play.Line("lab_fail"));
+        Assert.EndsWith("\"" + Play.Text("94") + "\"", Play.Line("btn_special/Text"));
         Host.Click("btn_special");
         Host.Wait(1);
-        Assert.Null(Line("FailView"));
-        Assert.EndsWith("\"30\"", Line("lab_weapon_num"));
+        Assert.Null(Play.Line("FailView"));
+        Assert.EndsWith("\"30\"", Play.Line("lab_weapon_num"));
         Assert.True(GameData.Instance.dataUnion.mainCharacter.Blood > 0);
         Host.Wait(30);
-        Assert.EndsWith("\"" + Play.Text("87") + "\"", Line("lab_fail"));
-        Assert.Null(Line("btn_special"));
+        Assert.EndsWith("\"" + Play.Text("87") + "\"", Play.Line("lab_fail"));
+        Assert.Null(Play.Line("btn_special"));
 
         Host.Click("btn_restart");
         Host.Wait(5);
-        Assert.EndsWith("\"DAY2\"", Line("FightView/bg/Day"));
-        Assert.Null(Line("FailView"));
+        Assert.EndsWith("\"DAY2\"", Play.Line("FightView/bg/Day"));
+        Assert.Null(Play.Line("FailView"));
         Host.Wait(20);
         Host.Click("btn_back");
         Host.Wait(5);
@@ -126,19 +108,19 @@ public class FightTests
         DayOne();
         SkipStory();
         Host.Click("btn_pause");
-        Assert.EndsWith("\"" + Play.Text("91") + "\"", Line("resume/Text"));
-        Assert.EndsWith("\"" + Play.Text("92") + "\"", Line("quit/Text"));
-        string time = Line("lab_time");
+        Assert.EndsWith("\"" + Play.Text("91") + "\"", Play.Line("resume/Text"));
+        Assert.EndsWith("\"" + Play.Text("92") + "\"", Play.Line("quit/Text"));
+        string time = Play.Line("lab_time");
         Host.Wait(3);
-        Assert.Equal(time, Line("lab_time"));
+        Assert.Equal(time, Play.Line("lab_time"));
         Host.Click("resume");
         Host.Wait(2);
-        Assert.Null(Line("PauseView"));
-        Assert.NotEqual(time, Line("lab_time"));
+        Assert.Null(Play.Line("PauseView"));
+        Assert.NotEqual(time, Play.Line("lab_time"));
         Host.Click("btn_pause");
         Host.Click("quit");
         Host.Wait(1);
-        Assert.NotNull(Line("FailView/bg/btn_restart"));
+        Assert.NotNull(Play.Line("FailView/bg/btn_restart"));
         Assert.Equal(FailReason.GameExit, GameData.Instance.dataUnion.failReason);
     }
 
@@ -148,13 +130,13 @@ public class FightTests
         DayOne(data => data.stageDataList.Find(s => s.id == "201").limitTime = 3);
         SkipStory();
         Host.Wait(4);
-        Assert.EndsWith("\"" + Play.Text("89") + "\"", Line("lab_fail"));
+        Assert.EndsWith("\"" + Play.Text("89") + "\"", Play.Line("lab_fail"));
 
         DayOne(data => data.weaponDataList[0].maxBulletNum = 1);
         SkipStory();
         Host.Wait(2);
-        Throw();
+        Play.Shoot();
         Host.Wait(1);
-        Assert.EndsWith("\"" + Play.Text("88") + "\"", Line("lab_fail"));
+        Assert.EndsWith("\"" + Play.Text("88") + "\"", Play.Line("lab_fail"));
     }
 }

@@ -76,6 +76,24 @@ public static class Play
         get { return Host.Show(); }
     }
 
+    // The screen line of the object whose path ends with end.
+    public static string Line(string end)
+    {
+        return Array.Find(Host.Show().Split('\n'), l => l.Split(' ')[0].EndsWith(end));
+    }
+
+    // A shot as jobs.md aims it: down at the arm, drag back past 3.5 units, hold, release.
+    public static void Shoot(int dx = -480, int dy = -50, float after = 0.6f)
+    {
+        string[] arm = Host.Where("dabi0_1").Split(' ');
+        int x = int.Parse(arm[0]), y = int.Parse(arm[1]);
+        Host.TouchDown(x, y);
+        Host.TouchMove(x + dx, y + dy);
+        Host.Wait(0.4f);
+        Host.TouchUp();
+        Host.Wait(after);
+    }
+
     public static string Text(string id)
     {
         return LTLocalization.GetText(id);

@@ -14,12 +14,6 @@ public class PracticeEndlessTests
         get { return GameData.Instance.dataUnion.mainCharacter; }
     }
 
-    // The screen line of the object whose path ends with end.
-    static string Line(string end)
-    {
-        return Array.Find(Play.Screen.Split('\n'), l => l.Split(' ')[0].EndsWith(end));
-    }
-
     // A touch held right of the arm, further than the aiming reach: the player walks back.
     static void Walk(float seconds)
     {
@@ -30,18 +24,6 @@ public class PracticeEndlessTests
         Host.Wait(0.1f);
     }
 
-    // A shot as jobs.md aims it: down at the arm, drag back past 3.5 units, hold, release.
-    static void Shoot()
-    {
-        string[] arm = Host.Where("dabi0_1").Split(' ');
-        int x = int.Parse(arm[0]), y = int.Parse(arm[1]);
-        Host.TouchDown(x, y);
-        Host.TouchMove(x - 480, y - 50);
-        Host.Wait(0.4f);
-        Host.TouchUp();
-        Host.Wait(1);
-    }
-
     [Fact]
     public void FirstPlayTeachesWalkingAndShootingArmsTheTeacherGunAndEndsInThePracticeForm()
     {
@@ -49,35 +31,35 @@ public class PracticeEndlessTests
         Host.Wait(3);
         Host.Click("Play_Button");
         Host.Wait(5);
-        Assert.EndsWith("moveAlert \"" + Play.Text("84") + "\"", Line("moveAlert"));
+        Assert.EndsWith("moveAlert \"" + Play.Text("84") + "\"", Play.Line("moveAlert"));
         Walk(4);
         Assert.Equal(-6, Player.transform.position.x, 3);
-        Assert.EndsWith("attackAlert \"" + Play.Text("85") + "\"", Line("attackAlert"));
-        Shoot();
-        Assert.EndsWith("killAlert \"" + Play.Text("86") + "\"", Line("killAlert"));
-        for (int i = 0; i < 8 && Line("TeacherWeapon(Clone)") == null; i++)
+        Assert.EndsWith("attackAlert \"" + Play.Text("85") + "\"", Play.Line("attackAlert"));
+        Play.Shoot(after: 1);
+        Assert.EndsWith("killAlert \"" + Play.Text("86") + "\"", Play.Line("killAlert"));
+        for (int i = 0; i < 8 && Play.Line("TeacherWeapon(Clone)") == null; i++)
         {
-            Shoot();
+            Play.Shoot(after: 1);
         }
         Assert.True(GameObject.Find("TeacherWeapon(Clone)").transform.position.x < Player.transform.position.x - 8);
 
         Walk(4);
-        Assert.Null(Line("TeacherWeapon(Clone)"));
+        Assert.Null(Play.Line("TeacherWeapon(Clone)"));
         Assert.Equal("108", Player.WeaponData.weaponId);
         Assert.IsType<GunAttack>(Player.Attacks);
         bool monsters = false, boss = false;
-        for (int i = 0; i < 40 && Line("FailView") == null; i++)
+        for (int i = 0; i < 40 && Play.Line("FailView") == null; i++)
         {
-            Shoot();
-            monsters |= Line("Opponent1") != null;
-            boss |= Line("Opponent2000") != null;
+            Play.Shoot(after: 1);
+            monsters |= Play.Line("Opponent1") != null;
+            boss |= Play.Line("Opponent2000") != null;
         }
         Host.Wait(3);
         Assert.True(monsters && boss);
-        Assert.EndsWith("\"" + Play.Text("99") + "\"", Line("lab_fail"));
-        Assert.EndsWith("\"" + Play.Text("92") + "\"", Line("btn_quitPractise/Text"));
-        Assert.EndsWith("lab_coin_num \"100\"", Line("lab_coin_num"));
-        Assert.Null(Line("btn_restart"));
+        Assert.EndsWith("\"" + Play.Text("99") + "\"", Play.Line("lab_fail"));
+        Assert.EndsWith("\"" + Play.Text("92") + "\"", Play.Line("btn_quitPractise/Text"));
+        Assert.EndsWith("lab_coin_num \"100\"", Play.Line("lab_coin_num"));
+        Assert.Null(Play.Line("btn_restart"));
         Host.Click("btn_quitPractise");
         Host.Wait(5);
         Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
@@ -92,9 +74,9 @@ public class PracticeEndlessTests
         Host.Click("bg_stagemode");
         Host.Wait(3);
         bool counted = false, tougher = false, boss = false;
-        for (int i = 0; i < 80 && Line("FailView") == null; i++)
+        for (int i = 0; i < 80 && Play.Line("FailView") == null; i++)
         {
-            Shoot();
+            Play.Shoot(after: 1);
             int n = GameData.Instance.dataUnion.currEndlessKillNum;
             counted |= n > 0 && Play.Screen.Contains("lab_kill_num \"" + n + "\"");
             var npcs = UnityEngine.Object.FindObjectsOfType<Character>().Where(c => c.NpcData != null);
@@ -104,12 +86,12 @@ public class PracticeEndlessTests
         Host.Wait(3);
         int kills = GameData.Instance.dataUnion.currEndlessKillNum;
         Assert.True(counted && tougher && boss);
-        Assert.EndsWith("\"" + Play.Text("87") + "\"", Line("lab_fail"));
+        Assert.EndsWith("\"" + Play.Text("87") + "\"", Play.Line("lab_fail"));
         Assert.Equal(kills, GameData.Instance.profileData.EndlessKillCount);
         Assert.Contains("report score " + kills, Play.Log.ToString());
         Host.Click("btn_back");
         Host.Wait(5);
-        Assert.EndsWith("progress \"" + kills + "\"", Line("bg_stagemode/progress"));
+        Assert.EndsWith("progress \"" + kills + "\"", Play.Line("bg_stagemode/progress"));
         Host.Click("ranking");
         Assert.Contains("1. Player " + kills, Play.Log.ToString());
     }
