@@ -14,7 +14,6 @@ namespace GooglePlayGames
     public class PlayGamesLocalUser : ILocalUser
     {
         public string userName { get { return "Player"; } }
-        public string id { get { return "local_player"; } }
         public bool authenticated { get; private set; }
 
         // Sign-in always succeeds; the answer comes after this frame's scripts.
@@ -108,11 +107,6 @@ namespace GooglePlayGames
             {
                 Debug.Log((i + 1) + ". " + user.userName + " " + scores[i]);
             }
-        }
-
-        public void ShowLeaderboardUI()
-        {
-            foreach (string board in LoadBoards().Keys) ShowLeaderboardUI(board);
         }
     }
 }

@@ -57,7 +57,6 @@ namespace UnityEngine.UI
         // The visible window; this object's own rect when not set.
         [SerializeField]
         protected RectTransform m_Viewport;
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
 
         protected int itemTypeStart = 0;
         protected int itemTypeEnd = 0;

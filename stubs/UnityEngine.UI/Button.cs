@@ -10,11 +10,6 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Interactable = true;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
     }
 
     // Clicks reach onClick through the host (UnityEngine.Host.Click), which checks enabled and

@@ -28,16 +28,6 @@ namespace UnityEngine.UI
         private Vector2 m_PrevPosition;
         private bool m_Dragging;
 
-        public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
-        public float elasticity { get { return m_Elasticity; } set { m_Elasticity = value; } }
-        public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-        public float decelerationRate { get { return m_DecelerationRate; } set { m_DecelerationRate = value; } }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-
         public ScrollRectEvent onValueChanged
         {
             get { return m_OnValueChanged ?? (m_OnValueChanged = new ScrollRectEvent()); }

@@ -69,10 +69,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
-
         public void Invoke(T0 arg0)
         {
             foreach (Delegate d in Snapshot())

@@ -53,15 +53,5 @@ namespace UnityEngine
             }
             return JsonConvert.DeserializeObject(json, type, settings);
         }
-
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            return obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
-        }
     }
 }

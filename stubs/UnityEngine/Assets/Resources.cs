@@ -55,11 +55,6 @@ namespace UnityEngine
             return new ResourceRequest(Load(path));
         }
 
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            return new ResourceRequest(Load(path, type));
-        }
-
         // Nothing is held that could be freed: a finished operation.
         public static AsyncOperation UnloadUnusedAssets()
         {

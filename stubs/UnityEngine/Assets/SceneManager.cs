@@ -12,11 +12,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get; private set; }
-
-        public bool isLoaded
-        {
-            get { return name != null; }
-        }
     }
 
     public static class SceneManager

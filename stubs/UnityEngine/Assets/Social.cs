@@ -18,11 +18,6 @@ namespace UnityEngine
         {
             Active.ReportScore(score, board, callback);
         }
-
-        public static void ShowLeaderboardUI()
-        {
-            Active.ShowLeaderboardUI();
-        }
     }
 }
 
@@ -33,15 +28,10 @@ namespace UnityEngine.SocialPlatforms
         ILocalUser localUser { get; }
 
         void ReportScore(long score, string board, Action<bool> callback);
-
-        void ShowLeaderboardUI();
     }
 
     public interface IUserProfile
     {
-        string userName { get; }
-
-        string id { get; }
     }
 
     public interface ILocalUser : IUserProfile

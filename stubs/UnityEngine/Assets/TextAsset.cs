@@ -11,18 +11,9 @@ namespace UnityEngine
         {
         }
 
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text))
-        {
-        }
-
         internal TextAsset(byte[] bytes)
         {
             data = bytes;
-        }
-
-        public byte[] bytes
-        {
-            get { return data; }
         }
 
         // UTF-8, without a byte order mark.

@@ -5,11 +5,7 @@ namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
-        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-        ChineseTraditional, Unknown
+        English = 10
     }
 
     public class Application
@@ -25,7 +21,5 @@ namespace UnityEngine
 
         // Nothing is opened: the address is logged.
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
-
-        public static void Quit() => Host.Quit = true;
     }
 }

@@ -69,8 +69,6 @@ namespace UnityEngine
             set => m_Tag = value ?? "Untagged";
         }
 
-        public bool CompareTag(string tag) => m_Tag == tag;
-
         public bool activeSelf => m_ActiveSelf;
 
         public bool activeInHierarchy => m_ActiveInHierarchy;

@@ -27,20 +27,10 @@ namespace UnityEngine
     // Unity's key codes (values as Unity numbers them).
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Mouse0 = 323
+        A = 97,
+        F = 102,
+        I = 105
     }
 
     public class Input
@@ -79,11 +69,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button)
         {
             return Finger(button, p => p == TouchPhase.Began);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return Finger(button, p => p == TouchPhase.Ended);
         }
 
         public static bool GetKey(KeyCode key)

@@ -32,10 +32,6 @@ namespace UnityEngine
         // By name: the ones of that method, started with the string or with its IEnumerator.
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, co => co.methodName == methodName);
 
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, co => ReferenceEquals(co.routine, routine));
-
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, co => ReferenceEquals(co, routine));
-
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 
         // Calls the method after time seconds of game time (also while disabled or inactive).

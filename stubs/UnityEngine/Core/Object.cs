@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Object (Unity engine): names, ids, Destroy, Instantiate, Find and Unity's null rules.
-using System;
 using System.Collections.Generic;
 
 #pragma warning disable 660, 661 // == has Unity's meaning; Equals stays reference equality
@@ -81,29 +80,7 @@ namespace UnityEngine
         // (or at its world pose when instantiateInWorldSpace); or at the pose given.
         public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, true, false, default, default);
 
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, false, default, default);
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-            => Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, default, default);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-            => Cloner.Instantiate(original, null, false, true, position, rotation);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-            => Cloner.Instantiate(original, parent, false, true, position, rotation);
-
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-            => (T)Instantiate((Object)original, parent, worldPositionStays);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Instantiate((Object)original, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Instantiate((Object)original, position, rotation, parent);
 
         // Live objects of active scene objects (no assets, nothing inactive).
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -111,12 +88,6 @@ namespace UnityEngine
             var list = new List<T>();
             Engine.FindAll(typeof(T), list);
             return list.ToArray();
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            var all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
         }
     }
 }

@@ -51,10 +51,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
 
-        public static void SetFloat(string key, float value) => Set(key, value);
-
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-
         public static void SetString(string key, string value) => Set(key, value ?? "");
 
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);

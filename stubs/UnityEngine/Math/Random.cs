@@ -13,25 +13,12 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
 
-        public static float value => (float)rng.NextDouble();
-
         public static Vector2 insideUnitCircle
         {
             get
             {
                 double r = Math.Sqrt(rng.NextDouble()), t = rng.NextDouble() * 2.0 * Math.PI;
                 return new Vector2((float)(r * Math.Cos(t)), (float)(r * Math.Sin(t)));
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 v;
-                do v = new Vector3(value * 2f - 1f, value * 2f - 1f, value * 2f - 1f);
-                while (v.sqrMagnitude > 1f);
-                return v;
             }
         }
     }

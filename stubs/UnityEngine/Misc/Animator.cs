@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public float normalizedTime { get { return time; } }
 
-        public float length { get { return Animator.PlaceholderLength; } }
-
         // "on" matches the state "on", also given with its layer as "Base Layer.on".
         public bool IsName(string name)
         {
@@ -44,24 +42,6 @@ namespace UnityEngine
         private Dictionary<int, LayerState> layers;
 
         public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; } }
-
-        public float speed
-        {
-            get { return m_Speed; }
-            set
-            {
-                // Progress so far is kept; only later time runs at the new speed.
-                if (layers != null)
-                {
-                    foreach (LayerState state in layers.Values)
-                    {
-                        state.progress = Progress(state);
-                        state.since = Time.time;
-                    }
-                }
-                m_Speed = value;
-            }
-        }
 
         // layer -1 means the first layer. Asking again for the state that plays goes on with it,
         // unless a normalizedTime is given (Unity's rule).

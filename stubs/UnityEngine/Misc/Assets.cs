@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleCenter }
 
     public class Sprite : Object { }
 
@@ -25,7 +25,6 @@ namespace UnityEngine
     public class Material : Object
     {
         [SerializeField] private Shader m_Shader;
-        [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private Texture m_MainTexture;
         private Dictionary<string, float> floats;
 
@@ -34,10 +33,6 @@ namespace UnityEngine
             m_Shader = shader;
             name = shader != null ? shader.name : string.Empty;
         }
-
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-
-        public Color color { get { return m_Color; } set { m_Color = value; } }
 
         public Texture mainTexture { get { return m_MainTexture; } set { m_MainTexture = value; } }
 
@@ -56,12 +51,6 @@ namespace UnityEngine
                 floats = new Dictionary<string, float>();
             }
             floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float v;
-            return floats != null && floats.TryGetValue(name, out v) ? v : 0f;
         }
     }
 }

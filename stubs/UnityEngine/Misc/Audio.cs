@@ -3,9 +3,6 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        [SerializeField] private float m_Length;
-
-        public float length { get { return m_Length; } }
     }
 
     public class AudioSource : Behaviour
@@ -20,14 +17,6 @@ namespace UnityEngine
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp(value, 0f, 1f); } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-
-        // A clip plays for its length (game time) unless it loops; a muted source is silent, so no log.
-        public bool isPlaying
-        {
-            get { return playing && m_Clip != null && (m_Loop || Time.time - startTime < m_Clip.length); }
-        }
 
         public void Play()
         {

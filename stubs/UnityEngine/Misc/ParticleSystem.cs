@@ -6,10 +6,6 @@ namespace UnityEngine
         private bool playing;
         private bool paused;
 
-        public bool isPlaying { get { return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
-        public bool isStopped { get { return !playing; } }
-
         // withChildren: the call also reaches every ParticleSystem below, as in Unity.
         public void Play(bool withChildren = true)
         {
@@ -17,14 +13,6 @@ namespace UnityEngine
             {
                 ps.playing = true;
                 ps.paused = false;
-            }
-        }
-
-        public void Pause(bool withChildren = true)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.paused = ps.playing;
             }
         }
 

@@ -19,23 +19,6 @@ namespace UnityEngine
             rotation = t.rotation;
             return (Vector2)(t.position + rotation * new Vector3(offset.x * scale.x, offset.y * scale.y, 0f));
         }
-
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-
-        public Bounds bounds
-        {
-            get
-            {
-                GetWorldShape(out Vector2 c, out Vector2 he, out float r);
-                return new Bounds(new Vector3(c.x, c.y, transform.position.z), new Vector3(2f * (he.x + r), 2f * (he.y + r), 0f));
-            }
-        }
-
-        public bool OverlapPoint(Vector2 point)
-        {
-            GetWorldShape(out Vector2 c, out Vector2 he, out float r);
-            return (Physics2D.ClosestPoint(c, he, r, point) - point).sqrMagnitude <= 1E-10f;
-        }
     }
 
     public class BoxCollider2D : Collider2D

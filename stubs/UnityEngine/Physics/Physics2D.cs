@@ -4,33 +4,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum RigidbodyType2D { Dynamic = 0, Static = 2 }
 
     public enum ForceMode2D { Force = 0, Impulse = 1 }
 
     public struct RaycastHit2D
     {
         internal Collider2D m_Collider;
-        internal Vector2 m_Point, m_Normal, m_Centroid;
         internal float m_Distance, m_Fraction;
 
         public Collider2D collider => m_Collider;
-        public Vector2 point { get => m_Point; set => m_Point = value; }
-        public Vector2 normal { get => m_Normal; set => m_Normal = value; }
-        public Vector2 centroid { get => m_Centroid; set => m_Centroid = value; }
-        public float distance { get => m_Distance; set => m_Distance = value; }
         public float fraction { get => m_Fraction; set => m_Fraction = value; }
-        public Transform transform => m_Collider != null ? m_Collider.transform : null;
-        public Rigidbody2D rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
-
-        public static implicit operator bool(RaycastHit2D hit) => hit.m_Collider != null;
     }
 
     public class Physics2D
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         public static bool queriesHitTriggers = true;
@@ -83,12 +73,9 @@ namespace UnityEngine
                 float t = Sweep(origin - c, dir, he + qhe, r + qr);
                 if (t < 0f || t > distance || (t == 0f && !queriesStartInColliders))
                     continue;
-                Vector2 at = origin + dir * t;
-                Vector2 normal = t == 0f ? -dir : SurfaceNormal(at - c, he + qhe);
                 found.Add(new RaycastHit2D
                 {
-                    m_Collider = col, m_Point = ClosestPoint(c, he, r, at), m_Normal = normal, m_Centroid = at,
-                    m_Distance = t, m_Fraction = float.IsInfinity(distance) || distance == 0f ? 0f : t / distance
+                    m_Collider = col, m_Distance = t, m_Fraction = float.IsInfinity(distance) || distance == 0f ? 0f : t / distance
                 });
             }
             found.Sort((a, b) => a.m_Distance.CompareTo(b.m_Distance));
@@ -124,15 +111,6 @@ namespace UnityEngine
             Vector2 m = p - new Vector2(Math.Sign(q.x) * he.x, Math.Sign(q.y) * he.y);
             float b = Vector2.Dot(m, d), cc = m.sqrMagnitude - r * r, disc = b * b - cc;
             return disc < 0f ? -1f : -b - (float)Math.Sqrt(disc);
-        }
-
-        static Vector2 SurfaceNormal(Vector2 p, Vector2 he)
-        {
-            Vector2 inner = new Vector2(Mathf.Clamp(p.x, -he.x, he.x), Mathf.Clamp(p.y, -he.y, he.y));
-            Vector2 d = p - inner;
-            if (d.sqrMagnitude > 1E-10f)
-                return d.normalized;
-            return Math.Abs(p.x) - he.x >= Math.Abs(p.y) - he.y ? new Vector2(Mathf.Sign(p.x), 0f) : new Vector2(0f, Mathf.Sign(p.y));
         }
 
         internal static Vector2 ClosestPoint(Vector2 c, Vector2 he, float r, Vector2 p)

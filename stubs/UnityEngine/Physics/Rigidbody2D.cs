@@ -31,25 +31,10 @@ namespace UnityEngine
             }
         }
 
-        public bool isKinematic
-        {
-            get => m_BodyType == RigidbodyType2D.Kinematic;
-            set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
-        }
-
-        public float mass { get => m_Mass; set => m_Mass = Math.Max(value, 0.0001f); }
-
         public Vector2 velocity
         {
             get => m_Velocity;
             set { if (m_BodyType != RigidbodyType2D.Static) m_Velocity = value; }
-        }
-
-        // Degrees per second, as Unity.
-        public float angularVelocity
-        {
-            get => m_AngularVelocity;
-            set { if (m_BodyType != RigidbodyType2D.Static) m_AngularVelocity = value; }
         }
 
         public Vector2 position
@@ -112,9 +97,6 @@ namespace UnityEngine
             else
                 this.torque += torque;
         }
-
-        public void MovePosition(Vector2 position) { this.position = position; }
-        public void MoveRotation(float angle) { rotation = angle; }
 
         // Semi-implicit Euler with Box2D's damping, as one fixed step of Unity's 2D physics.
         internal void Integrate(float dt)
