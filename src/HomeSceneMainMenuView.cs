@@ -241,10 +241,11 @@ public class HomeSceneMainMenuView : BaseView
     public void RefreshDetal()
     {
         coinText.text = string.Empty + GameData.Instance.profileData.Coin;
-        currentBossProgress.text = GameData.Instance.profileData.CurrBossProcess + "/" + GameData.Instance.dataUnion.bossProcessNum;
+        int bossProcess = Mathf.Min(GameData.Instance.profileData.CurrBossProcess, GameData.Instance.dataUnion.bossProcessNum);
+        currentBossProgress.text = bossProcess + "/" + GameData.Instance.dataUnion.bossProcessNum;
         currentEndlessProgress.text = GameData.Instance.profileData.EndlessKillCount + string.Empty;
         currentWeaponAttack.text = ":" + GameData.Instance.weaponDataDictionary[GameData.Instance.profileData.CurrWeaponId].attackValue2;
-        int copyId = GameData.Instance.profileData.CurrBossProcess + 200;
+        int copyId = bossProcess + 200;
         string logo = GameData.Instance.copyDataDictionary[copyId + string.Empty].logo;
         if (monster != null)
         {

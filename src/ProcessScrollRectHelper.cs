@@ -73,7 +73,7 @@ public class ProcessScrollRectHelper : MonoBehaviour
 		items = transform.Find ("Items");
 		
 		if (GameData.Instance.gameMode == GameMode.BossMode) {
-			currProcess = GameData.Instance.profileData.CurrBossProcess;
+			currProcess = Mathf.Min (GameData.Instance.profileData.CurrBossProcess, GameData.Instance.dataUnion.bossProcessNum);
 			processNum = GameData.Instance.dataUnion.bossProcessNum;
 		}
 		else {

@@ -158,7 +158,7 @@ public class WinView : BaseView
                 {
                     GameData.Instance.dataUnion.currEnterProcess++;
 
-                    if (GameData.Instance.dataUnion.currEnterProcess > GameData.Instance.dataUnion.bossProcessNum + 200)
+                    if (GameData.Instance.dataUnion.currEnterProcess > GameData.Instance.dataUnion.bossProcessNum)
                     {
                         return;
                     }

@@ -7,15 +7,15 @@ using ZendaRa;
 
 public class FightTests
 {
-    // Boss day 1 picked in the stage list, showing its story; change may alter the data first.
-    static void DayOne(Action<GameData> change = null)
+    // A boss day picked in the stage list (day 1 shows its story); change may alter the data first.
+    static void BossDay(Action<GameData> change = null, string data = null, int day = 1)
     {
-        Play.Start(null, true, change == null ? null : (Action)(() => change(Resources.Load<GameData>("Data/GameData"))));
+        Play.Start(data, true, change == null ? null : (Action)(() => change(Resources.Load<GameData>("Data/GameData"))));
         Host.Wait(3);
         Host.Click("Play_Button");
         Host.Wait(5);
         Host.Click("bg_bossmode");
-        Host.Click("Items/0");
+        Host.Click("Items/" + (day - 1));
         Host.Wait(3);
     }
 
@@ -30,7 +30,7 @@ public class FightTests
     [Fact]
     public void DayOneTellsTheStoryThenThrowsKillAndWin()
     {
-        DayOne();
+        BossDay();
         Assert.Contains("Image1/Text \"" + Play.Text("95") + "\"", Play.Screen);
         Assert.Contains("Image4/Text \"" + Play.Text("98") + "\"", Play.Screen);
         SkipStory();
@@ -62,7 +62,7 @@ public class FightTests
     [Fact]
     public void AfterTheFightDoubleNextReviveRestartAndBack()
     {
-        DayOne(data => data.stageDataList.Find(s => s.id == "201").monsterNum = 1);
+        BossDay(data => data.stageDataList.Find(s => s.id == "201").monsterNum = 1);
         SkipStory();
         Host.Wait(4);
         for (int i = 0; i < 10 && Play.Line("WinView") == null; i++)
@@ -105,7 +105,7 @@ public class FightTests
     [Fact]
     public void PauseStopsTheFightResumeGoesOnQuitFails()
     {
-        DayOne();
+        BossDay();
         SkipStory();
         Host.Click("btn_pause");
         Assert.EndsWith("\"" + Play.Text("91") + "\"", Play.Line("resume/Text"));
@@ -127,16 +127,43 @@ public class FightTests
     [Fact]
     public void TheClockAndTheLastBulletEndTheFightWithTheirReasons()
     {
-        DayOne(data => data.stageDataList.Find(s => s.id == "201").limitTime = 3);
+        BossDay(data => data.stageDataList.Find(s => s.id == "201").limitTime = 3);
         SkipStory();
         Host.Wait(4);
         Assert.EndsWith("\"" + Play.Text("89") + "\"", Play.Line("lab_fail"));
 
-        DayOne(data => data.weaponDataList[0].maxBulletNum = 1);
+        BossDay(data => data.weaponDataList[0].maxBulletNum = 1);
         SkipStory();
         Host.Wait(2);
         Play.Shoot();
         Host.Wait(1);
         Assert.EndsWith("\"" + Play.Text("88") + "\"", Play.Line("lab_fail"));
+    }
+
+    [Fact]
+    public void TheLastDayEndsNextStaysInTheListAndPaysItsFirstRewardOnce()
+    {
+        string data = Play.Home();
+        int last = GameData.Instance.dataUnion.bossProcessNum, first = GameData.Instance.copyDataDictionary[(200 + last) + ""].firstFinishReward;
+        GameData.Instance.profileData.CurrBossProcess = last;
+        int[] rewards = new int[2];
+        for (int run = 0; run < 2; run++)
+        {
+            BossDay(d => d.npcDataList.ForEach(n => n.health = 1), data, last);
+            Host.Wait(4);
+            for (int i = 0; i < 10 && Play.Line("WinView") == null; i++)
+            {
+                Play.Shoot();
+            }
+            Host.Wait(3);
+            rewards[run] = GameData.Instance.dataUnion.currCoinReward;
+            Host.Click("btn_next");
+            Host.Wait(5);
+            Assert.EndsWith("\"DAY" + last + "\"", Play.Line("WinView/bg/Day"));
+            Host.Click("btn_back");
+            Host.Wait(5);
+            Assert.EndsWith("\"" + last + "/" + last + "\"", Play.Line("bg_bossmode/progress"));
+        }
+        Assert.Equal(rewards[0] - first, rewards[1]);
     }
 }
