@@ -1,9 +1,7 @@
 /*
  * Parallax for the fight background; it sits on the root of the stage's background prefab. Each
  * layer follows the camera's x by its own share, so far layers drift slower than the ground, and
- * grows toward its maxScale as the camera zooms out so that it still fills the screen. A tiled
- * layer (children tileWidth apart) moves the tile that falls off one side to the other end, so the
- * ground never runs out however far the player walks.
+ * grows toward its maxScale as the camera zooms out so that it still fills the screen.
  */
 using System;
 using UnityEngine;
@@ -25,10 +23,6 @@ namespace ZendaRa
             /// Scale at the widest zoom (zoom factor 1).
             /// </summary>
             public float maxScale = 1f;
-            /// <summary>
-            /// Width of one child tile in the layer's own units; 0 for an untiled layer.
-            /// </summary>
-            public float tileWidth;
         }
 
         public static BackGroundManager Instance;
@@ -69,25 +63,6 @@ namespace ZendaRa
                 Transform layer = layers[i].layer;
                 layer.localPosition = startPositions[i] + new Vector3(cameraX * layers[i].follow, 0, 0);
                 layer.localScale = startScales[i] * Mathf.Lerp(1f, layers[i].maxScale, zoom);
-
-                if (layers[i].tileWidth <= 0)
-                {
-                    continue;
-                }
-                float span = layers[i].tileWidth * layer.childCount;
-                float halfSpanInWorld = span * Mathf.Abs(layer.lossyScale.x) / 2;
-                foreach (Transform tile in layer)
-                {
-                    float gap = tile.position.x - cameraX;
-                    if (direction == Direction.Right && gap > halfSpanInWorld)
-                    {
-                        tile.localPosition -= new Vector3(span, 0, 0);
-                    }
-                    else if (direction == Direction.Left && gap < -halfSpanInWorld)
-                    {
-                        tile.localPosition += new Vector3(span, 0, 0);
-                    }
-                }
             }
         }
     }

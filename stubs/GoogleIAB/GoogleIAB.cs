@@ -6,7 +6,6 @@ using UnityEngine;
 public class GooglePurchase
 {
     public string productId;
-    public string orderId;
 }
 
 public class GoogleSkuInfo
@@ -45,7 +44,6 @@ public static class GoogleIAB
 
     // Paid purchases not consumed yet (only ever filled through TestPaid).
     static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
-    static int orderCount;
 
     static GoogleIAB()
     {
@@ -85,7 +83,7 @@ public static class GoogleIAB
         Debug.Log("GoogleIAB: purchaseProduct " + sku);
         if (TestPaid)
         {
-            GooglePurchase p = new GooglePurchase { productId = sku, orderId = "test." + (++orderCount) };
+            GooglePurchase p = new GooglePurchase { productId = sku };
             owned.Add(p);
             NextFrame.Run(() => GoogleIABManager.Purchased(p));
         }

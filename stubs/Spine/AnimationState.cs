@@ -65,10 +65,8 @@ namespace Spine
 
     public class AnimationState
     {
-        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
         public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
 
-        public event TrackEntryDelegate Complete;
         public event TrackEntryEventDelegate Event;
 
         readonly AnimationStateData data;
@@ -101,8 +99,8 @@ namespace Spine
             return trackIndex < tracks.Count ? tracks[trackIndex] : null;
         }
 
-        // Advances every track: fires the animation's events as their times pass and Complete at
-        // the end of each loop (once for a single play, which then holds its last frame).
+        // Advances every track: fires the animation's events as their times pass and marks the
+        // entry completed at the end of each loop (a single play then holds its last frame).
         public void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)
@@ -157,8 +155,6 @@ namespace Spine
         void OnComplete(TrackEntry entry)
         {
             entry.completed = true;
-            if (Complete != null)
-                Complete(entry);
         }
     }
 }

@@ -1,26 +1,18 @@
-// Stand-in for UnityEngine.UI.ScrollRect (Unity engine UI): a drag moves the content, with Unity's elastic/clamped limits and inertia.
+// Stand-in for UnityEngine.UI.ScrollRect (Unity engine UI): a drag moves the content, with Unity's elastic limits and inertia.
 using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-
         [SerializeField] private RectTransform m_Content;
         [SerializeField] private bool m_Horizontal = true;
         [SerializeField] private bool m_Vertical = true;
-        [SerializeField] private MovementType m_MovementType = MovementType.Elastic;
         [SerializeField] private float m_Elasticity = 0.1f;
         [SerializeField] private bool m_Inertia = true;
         [SerializeField] private float m_DecelerationRate = 0.135f;
         [SerializeField] private RectTransform m_Viewport;
-        [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         private Vector2 m_DragDelta;
         private Vector2 m_ContentStartPosition;
@@ -28,33 +20,7 @@ namespace UnityEngine.UI
         private Vector2 m_PrevPosition;
         private bool m_Dragging;
 
-        public ScrollRectEvent onValueChanged
-        {
-            get { return m_OnValueChanged ?? (m_OnValueChanged = new ScrollRectEvent()); }
-            set { m_OnValueChanged = value; }
-        }
-
         protected RectTransform viewRect { get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; } }
-
-        public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } }
-
-        public float horizontalNormalizedPosition
-        {
-            get
-            {
-                Vector2 vMin, vMax, cMin, cMax;
-                return GetBounds(out vMin, out vMax, out cMin, out cMax) ? Normalized(vMin.x, vMax.x, cMin.x, cMax.x) : 0f;
-            }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get
-            {
-                Vector2 vMin, vMax, cMin, cMax;
-                return GetBounds(out vMin, out vMax, out cMin, out cMax) ? Normalized(vMin.y, vMax.y, cMin.y, cMax.y) : 0f;
-            }
-        }
 
         public virtual void StopMovement()
         {
@@ -73,7 +39,7 @@ namespace UnityEngine.UI
         }
 
         // The content follows the pointer's travel since the drag began (screen pixels turned into
-        // the content's units); past the limits an elastic rect gives way less and less.
+        // the content's units); past the limits the rect gives way less and less.
         public virtual void OnDrag(PointerEventData eventData)
         {
             if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive())
@@ -84,12 +50,9 @@ namespace UnityEngine.UI
             Vector2 position = m_ContentStartPosition + ScreenToContent(m_DragDelta);
             Vector2 offset = CalculateOffset(position - m_Content.anchoredPosition);
             position += offset;
-            if (m_MovementType == MovementType.Elastic)
-            {
-                Vector2 size = viewRect.rect.size;
-                position.x -= RubberDelta(offset.x, size.x);
-                position.y -= RubberDelta(offset.y, size.y);
-            }
+            Vector2 size = viewRect.rect.size;
+            position.x -= RubberDelta(offset.x, size.x);
+            position.y -= RubberDelta(offset.y, size.y);
             SetContentAnchoredPosition(position);
         }
 
@@ -107,8 +70,8 @@ namespace UnityEngine.UI
             m_Velocity = Vector2.zero;
         }
 
-        // After release: spring back inside the limits (elastic), coast with decaying velocity
-        // (inertia), or snap to the limits (clamped). Unscaled time, as Unity's ScrollRect uses.
+        // After release: spring back inside the limits (elastic) or coast with decaying velocity
+        // (inertia). Unscaled time, as Unity's ScrollRect uses.
         protected virtual void LateUpdate()
         {
             if (m_Content == null)
@@ -123,7 +86,7 @@ namespace UnityEngine.UI
                 for (int axis = 0; axis < 2; axis++)
                 {
                     float v = m_Velocity[axis];
-                    if (m_MovementType == MovementType.Elastic && offset[axis] != 0)
+                    if (offset[axis] != 0)
                     {
                         position[axis] = SmoothDamp(position[axis], position[axis] + offset[axis], ref v, m_Elasticity, dt);
                     }
@@ -138,10 +101,6 @@ namespace UnityEngine.UI
                     }
                     m_Velocity[axis] = Math.Abs(v) < 1 ? 0 : v;
                 }
-                if (m_MovementType == MovementType.Clamped)
-                {
-                    position += CalculateOffset(position - m_Content.anchoredPosition);
-                }
                 SetContentAnchoredPosition(position);
             }
             if (m_Dragging && m_Inertia && dt > 0)
@@ -149,11 +108,7 @@ namespace UnityEngine.UI
                 Vector2 newVelocity = (m_Content.anchoredPosition - m_PrevPosition) / dt;
                 m_Velocity = Vector2.Lerp(m_Velocity, newVelocity, dt * 10);
             }
-            if (m_Content.anchoredPosition != m_PrevPosition)
-            {
-                m_PrevPosition = m_Content.anchoredPosition;
-                onValueChanged.Invoke(normalizedPosition);
-            }
+            m_PrevPosition = m_Content.anchoredPosition;
         }
 
         protected virtual void SetContentAnchoredPosition(Vector2 position)
@@ -238,7 +193,7 @@ namespace UnityEngine.UI
         {
             Vector2 offset = Vector2.zero;
             Vector2 vMin, vMax, cMin, cMax;
-            if (m_MovementType == MovementType.Unrestricted || !GetBounds(out vMin, out vMax, out cMin, out cMax))
+            if (!GetBounds(out vMin, out vMax, out cMin, out cMax))
             {
                 return offset;
             }
@@ -260,16 +215,6 @@ namespace UnityEngine.UI
                 }
             }
             return offset;
-        }
-
-        static float Normalized(float viewMin, float viewMax, float contentMin, float contentMax)
-        {
-            float free = (contentMax - contentMin) - (viewMax - viewMin);
-            if (free <= 0.001f)
-            {
-                return viewMin > contentMin ? 1 : 0;
-            }
-            return (viewMin - contentMin) / free;
         }
 
         static float RubberDelta(float overStretching, float viewSize)

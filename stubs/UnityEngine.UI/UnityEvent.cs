@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine.Events (UnityEvent, UnityEvent<T0>, UnityAction) (Unity engine).
+// Stand-in for UnityEngine.Events (UnityEvent, UnityAction) (Unity engine).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     // Runtime listeners only (no persistent calls); they are not serialized, so a copy made by
     // Instantiate starts with none, as in Unity.
@@ -62,18 +61,6 @@ namespace UnityEngine.Events
             foreach (Delegate d in Snapshot())
             {
                 ((UnityAction)d)();
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void Invoke(T0 arg0)
-        {
-            foreach (Delegate d in Snapshot())
-            {
-                ((UnityAction<T0>)d)(arg0);
             }
         }
     }

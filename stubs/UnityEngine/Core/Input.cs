@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public Vector2 position { get; set; }
 
-        public Vector2 deltaPosition { get; set; }
-
         public TouchPhase phase { get; set; }
     }
 
@@ -98,8 +96,7 @@ namespace UnityEngine
             {
                 if (touches.Count > 0)
                 {
-                    var t = touches[0];
-                    SetFinger(new Touch { position = p, deltaPosition = p - t.position, phase = TouchPhase.Moved });
+                    SetFinger(new Touch { position = p, phase = TouchPhase.Moved });
                 }
             });
         }
@@ -112,7 +109,6 @@ namespace UnityEngine
                 {
                     var t = touches[0];
                     t.phase = TouchPhase.Ended;
-                    t.deltaPosition = Vector2.zero;
                     touches[0] = t;
                 }
             });
@@ -150,7 +146,6 @@ namespace UnityEngine
                 if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 {
                     t.phase = TouchPhase.Stationary;
-                    t.deltaPosition = Vector2.zero;
                     touches.Add(t);
                 }
             }

@@ -8,7 +8,6 @@ namespace UnityEngine
         // Defaults of a 2D project's camera.
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
 
         float aspectOverride = -1f;
 
@@ -33,14 +32,10 @@ namespace UnityEngine
             set => aspectOverride = value;
         }
 
-        // Half the view's height in world units at a distance along the camera's forward axis.
-        float HalfHeight(float distance) =>
-            orthographic ? orthographicSize : distance * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-
         // Screen pixels (z = distance from the camera) to world space.
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float h = HalfHeight(position.z);
+            float h = orthographicSize;
             var local = new Vector3((position.x / pixelWidth * 2f - 1f) * h * aspect, (position.y / pixelHeight * 2f - 1f) * h, position.z);
             return transform.position + transform.rotation * local;
         }
@@ -49,7 +44,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float h = HalfHeight(local.z);
+            float h = orthographicSize;
             if (h == 0f)
                 return new Vector3(pixelWidth / 2f, pixelHeight / 2f, local.z);
             return new Vector3((local.x / (h * aspect) + 1f) * 0.5f * pixelWidth, (local.y / h + 1f) * 0.5f * pixelHeight, local.z);

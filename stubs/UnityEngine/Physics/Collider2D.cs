@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public abstract class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
 
         // World shape as a box (center, half extents) rounded by a radius: a box has radius 0,

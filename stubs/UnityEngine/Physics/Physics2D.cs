@@ -23,8 +23,6 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 
         public static Vector2 gravity = new Vector2(0f, -9.81f);
-        public static bool queriesHitTriggers = true;
-        public static bool queriesStartInColliders = true;
 
         static readonly List<RaycastHit2D> found = new List<RaycastHit2D>();
 
@@ -67,11 +65,11 @@ namespace UnityEngine
                 distance = 0f;
             foreach (Collider2D col in Object.FindObjectsOfType<Collider2D>())
             {
-                if (!col.enabled || (layerMask & (1 << col.gameObject.layer)) == 0 || (col.isTrigger && !queriesHitTriggers))
+                if (!col.enabled || (layerMask & (1 << col.gameObject.layer)) == 0)
                     continue;
                 col.GetWorldShape(out Vector2 c, out Vector2 he, out float r);
                 float t = Sweep(origin - c, dir, he + qhe, r + qr);
-                if (t < 0f || t > distance || (t == 0f && !queriesStartInColliders))
+                if (t < 0f || t > distance)
                     continue;
                 found.Add(new RaycastHit2D
                 {

@@ -9,8 +9,6 @@ namespace UnityEngine
         [SerializeField] float m_Mass = 1f;
         public float gravityScale = 1f;
         public float drag;
-        public float angularDrag = 0.05f;
-        public bool simulated = true;
 
         Vector2 m_Velocity, force;
         float m_AngularVelocity, torque;
@@ -101,7 +99,7 @@ namespace UnityEngine
         // Semi-implicit Euler with Box2D's damping, as one fixed step of Unity's 2D physics.
         internal void Integrate(float dt)
         {
-            if (!simulated || m_BodyType == RigidbodyType2D.Static)
+            if (m_BodyType == RigidbodyType2D.Static)
                 return;
             if (m_BodyType == RigidbodyType2D.Dynamic)
             {
@@ -109,7 +107,7 @@ namespace UnityEngine
                 m_Velocity *= 1f / (1f + dt * drag);
                 if (torque != 0f)
                     m_AngularVelocity += torque / inertia * Mathf.Rad2Deg * dt;
-                m_AngularVelocity *= 1f / (1f + dt * angularDrag);
+                m_AngularVelocity *= 1f / (1f + dt * 0.05f); // Unity's default angular drag
             }
             force = Vector2.zero;
             torque = 0f;
