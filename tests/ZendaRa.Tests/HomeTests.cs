@@ -1,4 +1,4 @@
-// Jobs 4 to 12: the home menu and every screen it reaches.
+// Jobs 4 to 11: the home menu and every screen it reaches (job 12, the ranking, ends the endless test).
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -252,15 +252,5 @@ public class HomeTests
         Assert.Equal(2, GameData.Instance.dataUnion.currEnterProcess);
         Assert.Equal(GameMode.BossMode, GameData.Instance.gameMode);
         Assert.Equal("FightScene", SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
-    public void RankingShowsTheBoardWithTheSubmittedScores()
-    {
-        Play.Home();
-        PluginManager.Instance.SubmitScore(42);
-        Host.Frames(2);
-        Host.Click(Panel + "ranking");
-        Assert.Contains("1. Player 42", Play.Log.ToString());
     }
 }

@@ -1,4 +1,4 @@
-// Jobs 16 and 17: the first play's practice fight and the endless fight, each to its end.
+// Jobs 16 and 17: the first play's practice fight and the endless fight, each to its end (and job 12, its ranking).
 using System;
 using System.Linq;
 using UnityEngine;

@@ -100,8 +100,9 @@ public class StartTests
                 + "CREATE TABLE profile (id TEXT, coin INTEGER, video_coin INTEGER, curr_weapon_id TEXT, practice_max_mark INTEGER,"
                 + " is_unlock_survival INTEGER, is_unlock_boss INTEGER, is_unlock_endless INTEGER, curr_survival_process INTEGER,"
                 + " curr_boss_process INTEGER, endless_kill_count INTEGER, buy_ads INTEGER);"
-                + "INSERT INTO weapon VALUES ('" + LastWeaponId() + "', 1);"
-                + "INSERT INTO profile VALUES ('1', 4321, 2, '" + LastWeaponId() + "', 0, 0, 1, 0, 0, 3, 17, 0);";
+                + "INSERT INTO weapon VALUES ($weapon, 1);"
+                + "INSERT INTO profile VALUES ('1', 4321, 2, $weapon, 0, 0, 1, 0, 0, 3, 17, 0);";
+            command.Parameters.AddWithValue("$weapon", LastWeaponId());
             command.ExecuteNonQuery();
         }
         Host.Wait(3);
