@@ -78,7 +78,10 @@ namespace ZendaRa
                                 GameData.Instance.profileData.VideoCoin -= weaponData.upgradeVideoCost;
                                 // The label shows the remaining balance over the cost. For
                                 // example, 7 coins and a cost of 5 becomes 2/5 after the spend.
-                                adsText.text = GameData.Instance.profileData.VideoCoin + "/" + weaponData.upgradeVideoCost;
+                                if (adsText != null)
+                                {
+                                    adsText.text = GameData.Instance.profileData.VideoCoin + "/" + weaponData.upgradeVideoCost;
+                                }
                                 if (successEvent != null)
                                 {
                                     successEvent();

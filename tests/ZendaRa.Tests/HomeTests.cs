@@ -126,6 +126,8 @@ public class HomeTests
             Host.Frames(2);
         }
         Assert.Equal(weapon.upgradeVideoCost.ToString(), Shown("weaponView/ads/Text"));
+        // A buy view whose ads button has no label still unlocks.
+        Resources.Load<GameObject>("View/HomeScene/BuyWeaponView").transform.Find("bg/button_ads").GetComponent<ButtonAds>().adsText = null;
         Pick(j);
         Host.Click("BuyWeaponView/bg/button_ads");
         Assert.True(weapon.Own);
