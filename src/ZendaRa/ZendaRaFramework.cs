@@ -105,6 +105,7 @@ namespace ZendaRa
 
         void Start()
         {
+            InitNotificationStatus();
             StartCoroutine(DoInitFramework());
             Utility.DeviceAspect = (float)Screen.width / (float)Screen.height;
         }

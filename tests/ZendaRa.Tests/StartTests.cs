@@ -22,8 +22,9 @@ public class StartTests
         Assert.Equal("FightScene", SceneManager.GetActiveScene().name);
         Assert.Equal(GameMode.PracticeMode, GameData.Instance.gameMode);
 
-        Play.Start(data);
+        Play.Start(data, false, () => PlayerPrefs.SetInt("notification", 1));
         Host.Wait(3);
+        Assert.True(ZendaRaFramework.Instance.NotificationSwitch);
         Host.Click("Play_Button");
         Host.Wait(5);
         Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
