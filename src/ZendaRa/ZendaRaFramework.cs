@@ -212,7 +212,10 @@ namespace ZendaRa
                 if (timeOut)
                 {// 网络超时了
                     wwwTime.Dispose();
-                    loadEvent(LoadEvenetType.NETWORK_TIMEOUT);
+                    if (null != loadEvent)
+                    {
+                        loadEvent(LoadEvenetType.NETWORK_TIMEOUT);
+                    }
                     // Ends startup without adding the remaining managers.
                     yield break;
                 }
@@ -221,7 +224,10 @@ namespace ZendaRa
                 if (!string.IsNullOrEmpty(wwwTime.error) || string.IsNullOrEmpty(wwwTime.text))
                 {
                     wwwTime.Dispose();
-                    loadEvent(LoadEvenetType.SERVER_ERROR);
+                    if (null != loadEvent)
+                    {
+                        loadEvent(LoadEvenetType.SERVER_ERROR);
+                    }
                     yield break;
                 }
                 else
