@@ -25,7 +25,7 @@ namespace ZendaRa
             Instance = this;
         }
 
-        private void Destroy()
+        private void OnDestroy()
         {
             Instance = null;
         }

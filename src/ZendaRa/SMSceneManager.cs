@@ -40,7 +40,7 @@ namespace ZendaRa{
             Instance = this;
         }
 
-        void Ondestroy(){
+        void OnDestroy(){
             Instance = null;
         }
 
