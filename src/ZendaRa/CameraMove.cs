@@ -58,7 +58,7 @@ namespace ZendaRa
         CameraShakeConfig cameraShakeConfig;
 
         /// <summary>
-        /// Vertical position saved before a big shake, so the y offsets that the shake adds up can
+        /// Vertical position saved before a shake, so the y offsets that the shake adds up can
         /// be undone afterwards.
         /// </summary>
         private Vector3 prePos; // 之前的位置
@@ -231,6 +231,7 @@ namespace ZendaRa
         /// </summary>
         public void SetCameraSmallShake()
         {
+            prePos = transform.position;
             // The config has to be set before SetCameraShake runs, because SetCameraMode(Shake)
             // reads its shakeTime.
             cameraShakeConfig = smallCameraShakeConfig;
