@@ -27,6 +27,7 @@ namespace ZendaRa
             {
                 string temp = e.ToString();
                 UnityEngine.Debug.Log(temp);
+                throw;
             }
         }
         public void CloseSqlConnection()
@@ -173,6 +174,7 @@ namespace ZendaRa
                 catch
                 {
                     transaction.Rollback();
+                    throw;
                 }
         }
 
