@@ -21,6 +21,11 @@ namespace ZendaRa{
 		ISavedGameMetadata gameMetaData;
 
 		/// <summary>
+		/// Time.realtimeSinceStartup when this run's playtime was last added to a save
+		/// </summary>
+		static float playtimeSavedAt;
+
+		/// <summary>
 		/// Raises the open local game data event.
 		/// </summary>
 		protected abstract void LoadLocalData();
@@ -56,15 +61,18 @@ namespace ZendaRa{
 		/// </summary>
 		public void OverideServerGameData(bool clearData = false)
 		{
+			// The save's earlier total plus the time played in this run since the last save.
+			TimeSpan playtime = gameMetaData.TotalTimePlayed + TimeSpan.FromSeconds(Time.realtimeSinceStartup - playtimeSavedAt);
+			playtimeSavedAt = Time.realtimeSinceStartup;
 			if (clearData) {
 				Debug.Log ("ClearServerData");
 				//清空服务器数据
-				this.SaveGame(gameMetaData, System.Text.Encoding.UTF8.GetBytes(string.Empty), TimeSpan.FromSeconds(0));
+				this.SaveGame(gameMetaData, System.Text.Encoding.UTF8.GetBytes(string.Empty), playtime);
 			} else {
 				string json = GetJson();
 				Debug.Log ("OverideServerGameData:"+json);
 				//发送保存请求
-				this.SaveGame(gameMetaData, System.Text.Encoding.UTF8.GetBytes(json), TimeSpan.FromSeconds(0));
+				this.SaveGame(gameMetaData, System.Text.Encoding.UTF8.GetBytes(json), playtime);
 			}
 		}
 
