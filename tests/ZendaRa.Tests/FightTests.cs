@@ -1,9 +1,11 @@
 // Jobs 13 to 15: a boss-mode day from the stage list to its end, the buttons after it, pause.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using ZendaRa;
+using ZendaRa.StrategyGameKit;
 
 public class FightTests
 {
@@ -83,11 +85,20 @@ public class FightTests
         Assert.EndsWith("\"DAY2\"", Play.Line("FailView/bg/Day"));
         Assert.EndsWith("\"" + Play.Text("87") + "\"", Play.Line("lab_fail"));
         Assert.EndsWith("\"" + Play.Text("94") + "\"", Play.Line("btn_special/Text"));
+        Character[] eaters = UnityEngine.Object.FindObjectsOfType<Character>().Where(c => c.State == CharacterState.Eat).ToArray();
         Host.Click("btn_special");
         Host.Wait(1);
         Assert.Null(Play.Line("FailView"));
         Assert.EndsWith("\"30\"", Play.Line("lab_weapon_num"));
         Assert.True(GameData.Instance.dataUnion.mainCharacter.Blood > 0);
+        // Those that ate before eat again from the start of the eat clip.
+        Character eater = null;
+        for (int i = 0; i < 900 && eater == null; i++)
+        {
+            Host.Frames(1);
+            eater = eaters.FirstOrDefault(c => c.State == CharacterState.Eat);
+        }
+        Assert.Equal("opponent_eat", eater.GetComponentInChildren<Spine.Unity.SkeletonAnimation>().AnimationName);
         Host.Wait(30);
         Assert.EndsWith("\"" + Play.Text("87") + "\"", Play.Line("lab_fail"));
         Assert.Null(Play.Line("btn_special"));
@@ -100,6 +111,75 @@ public class FightTests
         Host.Click("btn_back");
         Host.Wait(5);
         Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void AnAimLetGoAtTheArmTooSoonOrCancelledFiresNothingAndTheNextOneFires()
+    {
+        foreach (WeaponCategory category in new[] { WeaponCategory.Bow, WeaponCategory.Projectile, WeaponCategory.Gun0 })
+        {
+            BossDay(d => d.weaponDataList[0].weaponCategory = category);
+            SkipStory();
+            Host.Wait(1);
+            string bullets = Play.Line("lab_weapon_num");
+            string[] arm = Host.Where("dabi0_1").Split(' ');
+            int x = int.Parse(arm[0]), y = int.Parse(arm[1]);
+            // Held, then let go back at the arm; pulled and let go before the prepare time.
+            Host.TouchDown(x, y);
+            Host.TouchMove(x - 480, y - 50);
+            Host.Wait(0.4f);
+            Host.TouchMove(x, y);
+            Host.TouchUp();
+            Host.TouchDown(x, y);
+            Host.TouchMove(x - 480, y - 50);
+            Host.TouchUp();
+            // Held, then cancelled by the system; then a touch away from the arm.
+            Host.TouchDown(x, y);
+            Host.TouchMove(x - 480, y - 50);
+            Host.Wait(0.4f);
+            Host.TouchUp(true);
+            Host.TouchDown(x + 500, y + 200);
+            Host.TouchUp();
+            Host.Wait(1);
+            Assert.Equal(bullets, Play.Line("lab_weapon_num"));
+            Play.Shoot();
+            Assert.NotEqual(bullets, Play.Line("lab_weapon_num"));
+        }
+    }
+
+    [Fact]
+    public void SkillsJoinedInOneWeaponSpreadEvenAndOpponentShotsPassingThroughHitOnce()
+    {
+        BossDay(d =>
+        {
+            WeaponData gun = d.weaponDataList[0];
+            gun.weaponType = WeaponType.Gun2;
+            gun.weaponCategory = WeaponCategory.Gun2;
+            gun.skillId = "3|5";
+            d.attackDataList.Find(a => a.id == "5").continuityShootTime = 2;
+        });
+        SkipStory();
+        Host.Wait(1);
+        Play.Shoot(after: 0.1f);
+        double[] angles = UnityEngine.Object.FindObjectsOfType<Projectile>().Select(p => p.transform.rotation * Vector3.right).Select(r => Math.Atan2(r.y, r.x) * 180 / Math.PI).ToArray();
+        Assert.Equal(10, angles.Length);
+        Assert.InRange(angles.Max() - angles.Min(), 23.9, 24.1);
+        Host.Wait(1);
+        Play.Shoot();
+        Assert.EndsWith("\"28\"", Play.Line("lab_weapon_num"));
+
+        BossDay(d =>
+        {
+            d.stageDataList.Find(s => s.id == "201").monsterNum = 1;
+            d.projectileDataList[0].targetType = d.explosionBoxDataList[0].targetType = TargetType.Opponent;
+            d.projectileDataList[0].passThroughType = PassThroughType.DamagePass;
+            d.projectileDataList[0].maxPassiveNum = 2;
+        });
+        SkipStory();
+        Host.Wait(4);
+        Play.Shoot();
+        Character monster = UnityEngine.Object.FindObjectsOfType<Character>().Single(c => c.NpcData != null);
+        Assert.Equal(monster.MaxBlood - GameData.Instance.weaponDataDictionary["100"].attackValue, monster.Blood);
     }
 
     [Fact]

@@ -126,15 +126,14 @@ namespace ZendaRa.StrategyGameKit
                 case AnimationState.attacking_gun2:
                 case AnimationState.attacking_gun3:
                     // Gun and bow attacks wait for several plays of the clip: a 0.4 s clip with
-                    // continuityShootTime 3 ends the attack after 1.2 s. The weapon's skillId must
-                    // be a key in attackDataDictionary.
-                    tmp = GameData.Instance.attackDataDictionary [character.WeaponData.skillId];
+                    // continuityShootTime 3 ends the attack after 1.2 s.
+                    tmp = character.Attacks.CurrentAttackData;
                     StartCoroutine (CountAnimationStop (skeletonAnimation.state.GetCurrent (0).animation.duration * tmp.continuityShootTime));
                     break;
                 case AnimationState.attacking_projectile0:
                 case AnimationState.attacking_projectile1:
                 case AnimationState.attacking_projectile2:
-                    tmp = GameData.Instance.attackDataDictionary [character.WeaponData.skillId];
+                    tmp = character.Attacks.CurrentAttackData;
                     WeaponType type = character.WeaponData.weaponType;
                     // Spears scale by continuityShootTime and end 0.27 s early (0.5 s × 2 − 0.27 =
                     // 0.73 s). Other projectile weapons end 0.15 s before a single play finishes

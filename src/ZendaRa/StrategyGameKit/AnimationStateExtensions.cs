@@ -16,9 +16,7 @@ namespace ZendaRa.StrategyGameKit
 	{
 		public AnimationEventArgs(AnimationState state, AnimationState previousState) 
 		{
-			// Only State is stored here; PreviousState and Loop keep their defaults (Loop is
-			// false) until UpdateAnimationEventArgs is called.
-			State = state;
+			UpdateAnimationEventArgs(state, previousState);
 		}
 
 		public AnimationState State { get; protected set; }

@@ -63,7 +63,7 @@ namespace ZendaRa.StrategyGameKit
                         RotateBowAndArrow(fingerPosition);
                     }
                 }
-                else if (touch.phase == TouchPhase.Ended)
+                else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     if (attackFingerId == touch.fingerId)
                     {
@@ -74,6 +74,11 @@ namespace ZendaRa.StrategyGameKit
                         // the end of Update returns it to Follow.
                         attackAnimationTimer = 0.1f;
 
+                        // A cancelled touch shoots nothing.
+                        if (touch.phase == TouchPhase.Canceled)
+                        {
+                            attackReady = false;
+                        }
                         if (attackReady && animationReady)
                         {
                             currentAttack = basicAtttackIndex;
@@ -95,6 +100,8 @@ namespace ZendaRa.StrategyGameKit
                         character.leftArmRootBone.mode = Spine.Unity.SkeletonUtilityBone.Mode.Override;
                         character.rightHandBone.mode = Spine.Unity.SkeletonUtilityBone.Mode.Override;
                         prepareAnimationTimer = GameData.Instance.playerAnimationConfig.prepareAttackDuration;
+                        attackReady = false;
+                        animationReady = false;
                     }
                     if (prepareAnimationTimer > 0)
                     {

@@ -193,7 +193,7 @@ namespace ZendaRa.StrategyGameKit
                     StartCoroutine(PlayDamageBoxParticle(segmentArray));
                     break;
                 case PropType.Projectile:
-                    StartCoroutine(LauchProjectile(segmentArray));
+                    StartCoroutine(LauchProjectile(segmentArray, attackData));
                     break;
             }
         }
@@ -324,12 +324,12 @@ namespace ZendaRa.StrategyGameKit
         }
 
         ///投掷类伤害部件
-        protected virtual IEnumerator LauchProjectile(string[] segmentArray)
+        protected virtual IEnumerator LauchProjectile(string[] segmentArray, AttackData attackData)
         {
             
-            var intervalTime = CurrentAttackData.continuityShootIntervalTime;
-            var times= CurrentAttackData.continuityShootTime;
-            var multiNum = CurrentAttackData.multiAttackNum;
+            var intervalTime = attackData.continuityShootIntervalTime;
+            var times= attackData.continuityShootTime;
+            var multiNum = attackData.multiAttackNum;
             
             
             for (int i = 0; i < segmentArray.Length; ++i)
@@ -376,8 +376,8 @@ namespace ZendaRa.StrategyGameKit
                                 if (character.spearPointTransform != null)
                                 {
                                     index = z - (multiNum - 1) / 2;
-                                    angle = GameData.Instance.attackDataDictionary[character.WeaponData.skillId].diffuseAngle;
-                                    sv = Quaternion.Euler(0, 0, index * angle) * sv;
+                                    angle = attackData.diffuseAngle;
+                                    sv = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * sv.magnitude;
                                     basePosition = character.spearPointTransform.position + new Vector3(offsetX,0,0);
                                 }
                                 break;
@@ -385,8 +385,8 @@ namespace ZendaRa.StrategyGameKit
                                 if (character.spearPointTransform != null)
                                 {
                                     index = z - (multiNum - 1) / 2;
-                                    angle = GameData.Instance.attackDataDictionary[character.WeaponData.skillId].diffuseAngle;
-                                    sv = Quaternion.Euler(0, 0, index * angle) * sv;
+                                    angle = attackData.diffuseAngle;
+                                    sv = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * sv.magnitude;
                                     
                                     basePosition = character.spearPointTransform.position;
                                 }
@@ -419,8 +419,8 @@ namespace ZendaRa.StrategyGameKit
                                 if (character.gunPointTransform2 != null)
                                 {
                                     index = z - (multiNum - 1) / 2;
-                                    angle = GameData.Instance.attackDataDictionary[character.WeaponData.skillId].diffuseAngle;
-                                    sv = Quaternion.Euler(0, 0, index * angle) * sv;
+                                    angle = attackData.diffuseAngle;
+                                    sv = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * sv.magnitude;
                                     
                                     basePosition = character.gunPointTransform2.position;
                                     ParticleManager.Instance.PlayEffect(ParticleType.SparkyMuzzleFire, character.gunPointTransform2.position,

@@ -219,10 +219,10 @@ namespace ZendaRa.StrategyGameKit
         {
             for (int i = 0; i < 3; i++)
             {
-				GameObject attackObj =  character.transform.Find("skeleton/collider/attack_shou" + (i + 1)).gameObject;
+				Transform attackObj =  character.transform.Find("skeleton/collider/attack_shou" + (i + 1));
 				if (attackObj != null)
                 {
-					GameObject.Destroy(attackObj);
+					GameObject.Destroy(attackObj.gameObject);
                 }
             }
 			// A boss in its skill state is not turned into a ragdoll.

@@ -13,6 +13,8 @@ namespace ZendaRa.StrategyGameKit
 		
 		public override void GainingControl ()
 		{
+			isInCycle 			= false;
+			eatAnimation 		= AnimationState.opponent_eat;
 		}
 		
 		public override bool LosingControl ()

@@ -714,7 +714,7 @@ namespace ZendaRa.StrategyGameKit
                         return;
                     }
 
-                    activeMovement.LosingControl();
+                    activeMovement?.LosingControl();
                     airMovement.GainingControl();
                     activeMovement = airMovement;
                 }
@@ -725,7 +725,7 @@ namespace ZendaRa.StrategyGameKit
                         return;
                     }
 
-	                activeMovement.LosingControl();
+	                activeMovement?.LosingControl();
 	                groundMovement.GainingControl();
                     activeMovement = groundMovement;
                 }

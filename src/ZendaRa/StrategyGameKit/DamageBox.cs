@@ -111,7 +111,12 @@ namespace ZendaRa.StrategyGameKit
             {
                 currentHitCharacterHurtBox = raycastHit2DArray[i].collider.gameObject.GetComponent<CharacterHurtBox>();
                 if (damageBoxData.targetType == TargetType.Opponent && currentHitCharacterHurtBox != null &&
-                    currentHitCharacterHurtBox.Character != character)
+                    currentHitCharacterHurtBox.Character == character)
+                {
+                    continue;
+                }
+
+                if (damageBoxData.targetType == TargetType.NearestOpponent && hurtBox != null && hurtBox != currentHitCharacterHurtBox)
                 {
                     continue;
                 }

@@ -91,11 +91,16 @@ namespace ZendaRa.StrategyGameKit
                         }
                         break;
                     case TouchPhase.Ended:
+                    case TouchPhase.Canceled:
                         if (attackFingerId == t.fingerId)
                         {
                             attackFingerId = -1;
                             character.State = CharacterState.GroundWalk;
                             attackAnimationTimer = 0.1f;
+                            if (t.phase == TouchPhase.Canceled)
+                            {
+                                attackReady = false;
+                            }
                             if (attackReady && animationReady)
                             {
                                 currentAttack = basicAtttackIndex;
@@ -113,6 +118,8 @@ namespace ZendaRa.StrategyGameKit
                         character.leftArmRootBone.mode = SkeletonUtilityBone.Mode.Override;
                         character.rightHandBone.mode = SkeletonUtilityBone.Mode.Override;
                         prepareAnimationTimer = GameData.Instance.playerAnimationConfig.prepareAttackDuration;
+                        attackReady = false;
+                        animationReady = false;
                     }
                     if (prepareAnimationTimer > 0)
                     {

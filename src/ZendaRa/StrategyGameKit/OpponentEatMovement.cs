@@ -1,7 +1,7 @@
 /*
  * Opponent eat state: GainingControl starts a coroutine that keeps spawning blood effects near the
- * main character, and LosingControl returns them to the pool. The clip changes to the looping
- * version once ChangeDetailState has set isInCycle.
+ * main character, and LosingControl stops it and returns them to the pool. Each eat starts with the
+ * eat clip, which changes to the looping version once ChangeDetailState has set isInCycle.
  */
 using UnityEngine;
 using System.Collections;
@@ -33,6 +33,8 @@ namespace ZendaRa.StrategyGameKit
 				public override void GainingControl ()
 				{
 						mainCharacter = GameData.Instance.dataUnion.mainCharacter.transform;
+						isInCycle = false;
+						eatAnimation = AnimationState.opponent_eat;
 
 
 						// Stopping first means a repeated GainingControl never leaves two StartEat
@@ -43,6 +45,7 @@ namespace ZendaRa.StrategyGameKit
 		
 				public override bool LosingControl ()
 				{
+						StopAllCoroutines ();
 						// Null entries are skipped because an effect may already be gone, and the
 						// list is cleared so the next eat starts empty.
 						for(int i=0;i<particleList.Count;i++)
@@ -76,8 +79,8 @@ namespace ZendaRa.StrategyGameKit
 				public override AnimationState AnimationState {
 						get {
 								// Once isInCycle is true the cycle clip is written into
-								// eatAnimation, and it stays there until Init writes opponent_eat
-								// again.
+								// eatAnimation, and it stays there until GainingControl writes
+								// opponent_eat again.
 								if (isInCycle) {
 										eatAnimation = AnimationState.opponent_eat_cycle;
 								}

@@ -66,7 +66,8 @@ namespace ZendaRa.StrategyGameKit
 						switch (character.moveDirection.horizontalDirection) {
 						case Direction.Right:
 								character.SetVelocityX (speed);
-								character.Translate (speed * TimeManager.FrameTime, -verticalSpeed * TimeManager.FrameTime,false);
+								character.SetVelocityY (verticalSpeed);
+								character.Translate (speed * TimeManager.FrameTime, verticalSpeed * TimeManager.FrameTime,false);
 								// SwitchDirection runs only when the facing differs, so the sprite
 								// flips once per turn and not every frame.
 								if (character.LastFacedDirection != 1) {

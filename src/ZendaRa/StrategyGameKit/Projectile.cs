@@ -80,6 +80,7 @@ namespace ZendaRa.StrategyGameKit
 	        {
 	            targetHashSet = new HashSet<int>();
 	        }
+	        targetHashSet.Clear();
 	        
 	        rgdbody2D.bodyType = RigidbodyType2D.Dynamic;
 	        rgdbody2D.velocity = shootVector;
@@ -173,7 +174,7 @@ namespace ZendaRa.StrategyGameKit
                     return;
                 }
                 CharacterHurtBox hurtBox = collidedObj.GetComponent<CharacterHurtBox>();
-                if (projectileData.targetType == TargetType.Opponent && hurtBox != null && hurtBox.Character != character)
+                if (projectileData.targetType == TargetType.Opponent && hurtBox != null && hurtBox.Character == character)
                 {
                     continue;
                 }
@@ -215,7 +216,6 @@ namespace ZendaRa.StrategyGameKit
                         }
                         else
                         {
-                            targetHashSet.Clear();
                             ZendaRaFramework.Instance.StartCoroutine(LauchDamageBox(damageBoxArray));
                         }
                         return;

@@ -67,12 +67,17 @@ namespace ZendaRa.StrategyGameKit
                         }
                         break;
                     case TouchPhase.Ended:
+                    case TouchPhase.Canceled:
                         if (attackFingerId == touch.fingerId)
                         {
                             attackFingerId = -1;
 							character.State = CharacterState.GroundWalk;
 
                             character.rightHandBone.mode = SkeletonUtilityBone.Mode.Follow;
+                            if (touch.phase == TouchPhase.Canceled)
+                            {
+                                attackReady = false;
+                            }
                             if (attackReady && animationReady)
                             {
                                 currentAttack = basicAtttackIndex;
@@ -90,6 +95,8 @@ namespace ZendaRa.StrategyGameKit
                         character.leftArmRootBone.mode = SkeletonUtilityBone.Mode.Override;
                         character.rightHandBone.mode = SkeletonUtilityBone.Mode.Override;
                         prepareAnimationTimer = GameData.Instance.playerAnimationConfig.prepareAttackDuration;
+                        attackReady = false;
+                        animationReady = false;
                     }
 
                     if (prepareAnimationTimer > 0f)

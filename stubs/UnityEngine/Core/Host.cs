@@ -111,9 +111,10 @@ namespace UnityEngine
             Frame();
         }
 
-        public static void TouchUp()
+        // canceled: the system ends the touch instead of the finger (TouchPhase.Canceled).
+        public static void TouchUp(bool canceled = false)
         {
-            Input.TouchUp();
+            Input.TouchUp(canceled);
             Frame();
         }
 

@@ -101,14 +101,14 @@ namespace UnityEngine
             });
         }
 
-        internal static void TouchUp()
+        internal static void TouchUp(bool canceled)
         {
             pending.Add(() =>
             {
                 if (touches.Count > 0)
                 {
                     var t = touches[0];
-                    t.phase = TouchPhase.Ended;
+                    t.phase = canceled ? TouchPhase.Canceled : TouchPhase.Ended;
                     touches[0] = t;
                 }
             });
