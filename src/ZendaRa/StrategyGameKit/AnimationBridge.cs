@@ -4,7 +4,7 @@
  * character subsystem when the action is over. Start links this component to the Character on this
  * object or its parent and to the SkeletonAnimation, and listens to Spine's event stream for
  * footstep sounds and camera shakes. The state-change handler is removed in OnDestroy, and the
- * Spine event handler in OnDisable.
+ * Spine event handler in OnDisable (and added back in OnEnable).
  */
 using UnityEngine;
 using Spine.Unity;
@@ -32,11 +32,15 @@ namespace ZendaRa.StrategyGameKit
 		
 		void OnEnable() 
 		{	
+			// The first enable comes before Start, which subscribes FootStep itself.
+			if (skeletonAnimation != null)
+			{
+				skeletonAnimation.state.Event += FootStep;
+			}
 		}
 
 		/// <summary>
-		/// FootStep is subscribed only in Start, so re-enabling the object after a disable does not
-		/// restore footstep handling.
+		/// FootStep is subscribed in Start and again on every later enable.
 		/// </summary>
 		void OnDisable() 
 		{

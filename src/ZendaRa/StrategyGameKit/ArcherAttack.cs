@@ -144,7 +144,7 @@ namespace ZendaRa.StrategyGameKit
             {
                 shootVector = Quaternion.Euler(new Vector3(0, 0, -70)) * Vector3.right;
             }
-            else if (angle >= 180 && angle < 290)
+            else if (angle >= 180 && angle < 285)
             {
                 shootVector = Quaternion.Euler(new Vector3(0, 0, 75)) * Vector3.right;
             }

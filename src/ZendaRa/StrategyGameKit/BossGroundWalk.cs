@@ -46,6 +46,7 @@ namespace ZendaRa.StrategyGameKit
 			switch (character.moveDirection.horizontalDirection) {
 				case Direction.Right:
 					character.SetVelocityX(speed);
+					character.SetVelocityY(verticalSpeed);
 					character.Translate(speed * TimeManager.FrameTime, verticalSpeed * TimeManager.FrameTime, false);		
 					if (character.LastFacedDirection != 1) {
 						character.SwitchDirection();

@@ -437,7 +437,7 @@ namespace ZendaRa.StrategyGameKit
             if (characterType == CharacterType.Player)
             {
                 this.State = CharacterState.EnterStage;
-                this.name = "Player" + CharacterId;
+                this.name = "Player" + characterId;
                 string currWeaponId = GameData.Instance.profileData.CurrWeaponId;
                
                 
@@ -812,8 +812,7 @@ namespace ZendaRa.StrategyGameKit
             {
                 damageAmount = 1.0f;
             }
-
-            if (damageAmount <= 2.0)
+            else if (damageAmount <= 2.0)
             {
                 damageAmount = 2.0f;
             }

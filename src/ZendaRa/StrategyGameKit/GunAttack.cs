@@ -158,7 +158,7 @@ namespace ZendaRa.StrategyGameKit
             {
                 shootVector = Quaternion.Euler(new Vector3(0, 0, -70f)) * Vector3.right;
             }
-            else if (z >= 180 && z < 290)
+            else if (z >= 180 && z < 285)
             {
                 shootVector = Quaternion.Euler(new Vector3(0, 0, 75f)) * Vector3.right;
             }

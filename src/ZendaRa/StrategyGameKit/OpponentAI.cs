@@ -203,10 +203,10 @@ namespace ZendaRa.StrategyGameKit
         {
             for (int i = 0; i < 3; i++)
             {
-				GameObject attackObj =  character.transform.Find("skeleton/collider/attack_shou" + (i + 1)).gameObject;
+				Transform attackObj =  character.transform.Find("skeleton/collider/attack_shou" + (i + 1));
 				if (attackObj != null)
                 {
-					GameObject.Destroy(attackObj);
+					GameObject.Destroy(attackObj.gameObject);
                 }
             }
 			if (character.State == CharacterState.Dead || character.State == CharacterState.Eat)

@@ -123,7 +123,7 @@ namespace ZendaRa.StrategyGameKit
 			if(angle > 70f && angle < 180f)
 			{
 				shootVector = Quaternion.Euler(new Vector3(0f,0f,-70)) * Vector3.right;
-			}else if(angle >= 180f && angle < 290f)
+			}else if(angle >= 180f && angle < 285f)
 			{
 				shootVector = Quaternion.Euler(new Vector3(0f,0f,75)) * Vector3.right;		
 			}
