@@ -4,7 +4,7 @@
  * character subsystem when the action is over. Start links this component to the Character on this
  * object or its parent and to the SkeletonAnimation, and listens to Spine's event stream for
  * footstep sounds and camera shakes. The state-change handler is removed in OnDestroy, and the
- * Spine event handler in OnDisable.
+ * Spine event handler in OnDisable (and added back in OnEnable).
  */
 using UnityEngine;
 using Spine.Unity;
@@ -32,11 +32,15 @@ namespace ZendaRa.StrategyGameKit
 		
 		void OnEnable() 
 		{	
+			// The first enable comes before Start, which subscribes FootStep itself.
+			if (skeletonAnimation != null)
+			{
+				skeletonAnimation.state.Event += FootStep;
+			}
 		}
 
 		/// <summary>
-		/// FootStep is subscribed only in Start, so re-enabling the object after a disable does not
-		/// restore footstep handling.
+		/// FootStep is subscribed in Start and again on every later enable.
 		/// </summary>
 		void OnDisable() 
 		{
@@ -126,15 +130,14 @@ namespace ZendaRa.StrategyGameKit
                 case AnimationState.attacking_gun2:
                 case AnimationState.attacking_gun3:
                     // Gun and bow attacks wait for several plays of the clip: a 0.4 s clip with
-                    // continuityShootTime 3 ends the attack after 1.2 s. The weapon's skillId must
-                    // be a key in attackDataDictionary.
-                    tmp = GameData.Instance.attackDataDictionary [character.WeaponData.skillId];
+                    // continuityShootTime 3 ends the attack after 1.2 s.
+                    tmp = character.Attacks.CurrentAttackData;
                     StartCoroutine (CountAnimationStop (skeletonAnimation.state.GetCurrent (0).animation.duration * tmp.continuityShootTime));
                     break;
                 case AnimationState.attacking_projectile0:
                 case AnimationState.attacking_projectile1:
                 case AnimationState.attacking_projectile2:
-                    tmp = GameData.Instance.attackDataDictionary [character.WeaponData.skillId];
+                    tmp = character.Attacks.CurrentAttackData;
                     WeaponType type = character.WeaponData.weaponType;
                     // Spears scale by continuityShootTime and end 0.27 s early (0.5 s × 2 − 0.27 =
                     // 0.73 s). Other projectile weapons end 0.15 s before a single play finishes

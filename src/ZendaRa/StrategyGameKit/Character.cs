@@ -437,7 +437,7 @@ namespace ZendaRa.StrategyGameKit
             if (characterType == CharacterType.Player)
             {
                 this.State = CharacterState.EnterStage;
-                this.name = "Player" + CharacterId;
+                this.name = "Player" + characterId;
                 string currWeaponId = GameData.Instance.profileData.CurrWeaponId;
                
                 
@@ -714,7 +714,7 @@ namespace ZendaRa.StrategyGameKit
                         return;
                     }
 
-                    activeMovement.LosingControl();
+                    activeMovement?.LosingControl();
                     airMovement.GainingControl();
                     activeMovement = airMovement;
                 }
@@ -725,7 +725,7 @@ namespace ZendaRa.StrategyGameKit
                         return;
                     }
 
-	                activeMovement.LosingControl();
+	                activeMovement?.LosingControl();
 	                groundMovement.GainingControl();
                     activeMovement = groundMovement;
                 }
@@ -812,8 +812,7 @@ namespace ZendaRa.StrategyGameKit
             {
                 damageAmount = 1.0f;
             }
-
-            if (damageAmount <= 2.0)
+            else if (damageAmount <= 2.0)
             {
                 damageAmount = 2.0f;
             }

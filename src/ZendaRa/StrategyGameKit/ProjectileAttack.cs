@@ -67,12 +67,17 @@ namespace ZendaRa.StrategyGameKit
                         }
                         break;
                     case TouchPhase.Ended:
+                    case TouchPhase.Canceled:
                         if (attackFingerId == touch.fingerId)
                         {
                             attackFingerId = -1;
 							character.State = CharacterState.GroundWalk;
 
                             character.rightHandBone.mode = SkeletonUtilityBone.Mode.Follow;
+                            if (touch.phase == TouchPhase.Canceled)
+                            {
+                                attackReady = false;
+                            }
                             if (attackReady && animationReady)
                             {
                                 currentAttack = basicAtttackIndex;
@@ -90,6 +95,8 @@ namespace ZendaRa.StrategyGameKit
                         character.leftArmRootBone.mode = SkeletonUtilityBone.Mode.Override;
                         character.rightHandBone.mode = SkeletonUtilityBone.Mode.Override;
                         prepareAnimationTimer = GameData.Instance.playerAnimationConfig.prepareAttackDuration;
+                        attackReady = false;
+                        animationReady = false;
                     }
 
                     if (prepareAnimationTimer > 0f)
@@ -116,7 +123,7 @@ namespace ZendaRa.StrategyGameKit
 			if(angle > 70f && angle < 180f)
 			{
 				shootVector = Quaternion.Euler(new Vector3(0f,0f,-70)) * Vector3.right;
-			}else if(angle >= 180f && angle < 290f)
+			}else if(angle >= 180f && angle < 285f)
 			{
 				shootVector = Quaternion.Euler(new Vector3(0f,0f,75)) * Vector3.right;		
 			}
