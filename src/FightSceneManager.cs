@@ -580,7 +580,7 @@ public class FightSceneManager : MonoBehaviour
 
 	private void CalculateBossReward()
 	{
-		if (stageData.stageType == StageType.Boss)
+		if (stageData.stageType == StageType.Boss && boss != null)
 		{
 			rewardCoin += (1 - boss.Blood / boss.MaxBlood) * boss.ProvideCoin;
 		}

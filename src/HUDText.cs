@@ -14,7 +14,7 @@ public class HUDText : MonoBehaviour
 	Text txt;
 	bool singleton;
 	float lifeCycle;
-	Color color;
+	Color color = Color.white;
 	public int fontSize = 14;
 	
 	public void Add(string text, int fontIndex, int controllerIndex,float lifeCycle = 3f, bool singleton = false)

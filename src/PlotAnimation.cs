@@ -71,7 +71,7 @@ public class PlotAnimation : MonoBehaviour {
     {
         currentImage = CurrentImage.Image1;
         image1.localPosition = Vector3.zero;
-        StartCoroutine(ShowImage2());
+        StartCoroutine("ShowImage2");
         yield return null;
     }
     IEnumerator ShowImage2()
@@ -79,7 +79,7 @@ public class PlotAnimation : MonoBehaviour {
         currentImage = CurrentImage.Image2;
         yield return new WaitForSeconds(4);
         image2.DOLocalMoveX(0, 1);
-        StartCoroutine(ShowImage3());
+        StartCoroutine("ShowImage3");
     }
 
     IEnumerator ShowImage3()
@@ -87,7 +87,7 @@ public class PlotAnimation : MonoBehaviour {
         currentImage = CurrentImage.Image3;
         yield return new WaitForSeconds(4);
         image3.DOLocalMoveY(0, 1);
-        StartCoroutine(ShowImage4());
+        StartCoroutine("ShowImage4");
     }
     IEnumerator ShowImage4()
     {

@@ -133,13 +133,11 @@ public class TeacherStage : MonoBehaviour {
 	/// </summary>
 	void Step3() {
 		if (isStep1Finish) {
-            // Once a ragdoll kill lifts the limit, this step stops touching the prompts.
-            if (!isLimitMove) {
+            // Once the limit is reached, or a ragdoll kill lifts it, this step stops touching the prompts.
+            if (!isLimitMove || isStep2Finish) {
                 return;
             }
-			// LimitPlayerLocation holds x at -6, so once the limit is reached this branch runs
-			// again every frame while the limit is on, re-showing the attack hint and re-setting
-			// the step.
+			// LimitPlayerLocation holds x at -6, so this branch runs once, when the limit is reached.
 			if (player.position.x <= -6) {
                 Debug.Log ("the step 2 is finish");
 				isStep2Finish = true;
@@ -192,7 +190,7 @@ public class TeacherStage : MonoBehaviour {
         if (isLimitMove) {
             // Pushes the player back to x = -6 whenever they pass it, and shows the shoot hint
             // there.
-            if (player.position.x <= -6) {
+            if (player.position.x < -6) {
                 attackObj.SetActive(true);
                 attackAlert.SetActive(true);
                 player.position = new Vector3(-6, player.position.y, player.position.z);

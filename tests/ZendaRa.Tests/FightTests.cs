@@ -46,6 +46,7 @@ public class FightTests
         Play.Shoot();
         Assert.EndsWith("\"" + (weapon.maxBulletNum - 1) + "\"", Play.Line("lab_weapon_num"));
         Assert.EndsWith("\"-" + weapon.attackValue + "\"", Play.Line("BloodText/HUDText_-" + weapon.attackValue));
+        Assert.Equal(1f, GameObject.Find("HUDText_-" + weapon.attackValue).GetComponent<UnityEngine.UI.Text>().color.a);
         for (int i = 0; i < 29 && Play.Line("WinView") == null; i++)
         {
             Play.Shoot();
@@ -57,6 +58,19 @@ public class FightTests
         Assert.EndsWith("\"" + reward + "\"", Play.Line("lab_coin_num"));
         Assert.Equal(coins + reward, GameData.Instance.profileData.Coin);
         Assert.Equal(2, GameData.Instance.profileData.CurrBossProcess);
+    }
+
+    [Fact]
+    public void ATapAfterTheStoryRanOnEndsItAtOnce()
+    {
+        BossDay();
+        Host.Click("ClickButton");
+        Host.Wait(3.5f);
+        Host.Click("ClickButton");
+        Host.Click("ClickButton");
+        Host.Wait(3.5f);
+        Host.Click("ClickButton");
+        Assert.DoesNotContain("PlotAnimation", Play.Screen);
     }
 
     [Fact]
@@ -122,6 +136,18 @@ public class FightTests
         Host.Wait(1);
         Assert.NotNull(Play.Line("FailView/bg/btn_restart"));
         Assert.Equal(FailReason.GameExit, GameData.Instance.dataUnion.failReason);
+    }
+
+    [Fact]
+    public void QuittingABossDayBeforeItsBossComesFails()
+    {
+        string data = Play.Home();
+        GameData.Instance.profileData.CurrBossProcess = 5;
+        BossDay(null, data, 5);
+        Host.Click("btn_pause");
+        Host.Click("quit");
+        Host.Wait(1);
+        Assert.NotNull(Play.Line("FailView/bg/btn_restart"));
     }
 
     [Fact]

@@ -37,6 +37,8 @@ public class PracticeEndlessTests
         Assert.EndsWith("attackAlert \"" + Play.Text("85") + "\"", Play.Line("attackAlert"));
         Play.Shoot(after: 1);
         Assert.EndsWith("killAlert \"" + Play.Text("86") + "\"", Play.Line("killAlert"));
+        Assert.Null(Play.Line("attackAlert"));
+        Assert.Equal(TeacherStep.Attack, GameData.Instance.dataUnion.teacherStep);
         for (int i = 0; i < 8 && Play.Line("TeacherWeapon(Clone)") == null; i++)
         {
             Play.Shoot(after: 1);

@@ -27,7 +27,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly string methodName;
+        internal readonly string methodName;  // the name it was started by; null when started with an IEnumerator
         internal readonly List<IEnumerator> stack = new List<IEnumerator>();
         internal object wait;
         internal double until;       // WaitForSeconds: the game time to resume at

@@ -301,12 +301,6 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            if (methodName == null)
-            {
-                // A compiler-made iterator is named "<Method>d__N".
-                var n = routine.GetType().Name;
-                methodName = n.StartsWith("<") && n.IndexOf('>') > 0 ? n.Substring(1, n.IndexOf('>') - 1) : n;
-            }
             var co = new Coroutine(owner, routine, methodName);
             coroutines.Add(co);
             Step(co);

@@ -29,7 +29,7 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null), methodName);
         }
 
-        // By name: the ones of that method, started with the string or with its IEnumerator.
+        // By name: the ones started with that method's name (as in Unity, not those started with an IEnumerator).
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, co => co.methodName == methodName);
 
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
