@@ -24,7 +24,7 @@ public class UserInput : MonoBehaviour
     
     void PlayerWalkbackInput()
     {
-        if (character.Blood <= 0.0f || TimeManager.Instance.IsPaused)
+        if (character.Blood <= 0.0f)
         {
             return;
         }
@@ -45,6 +45,7 @@ public class UserInput : MonoBehaviour
                     break;
                 }
                 case TouchPhase.Ended:
+                case TouchPhase.Canceled:
                 {
                     if (touch.fingerId == fingerId)
                     {
@@ -56,7 +57,7 @@ public class UserInput : MonoBehaviour
             }
         }
 
-        if (fingerId >= 0 && character.ActiveAttack == null && character.Attacks.AttackFingerId < 0)
+        if (fingerId >= 0 && !TimeManager.Instance.IsPaused && character.ActiveAttack == null && character.Attacks.AttackFingerId < 0)
         {
             character.State = CharacterState.GroundWalk;
             character.moveDirection.horizontalDirection = Direction.Left;

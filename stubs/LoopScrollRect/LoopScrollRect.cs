@@ -41,9 +41,10 @@ namespace UnityEngine.UI
 
     // Shows cells itemTypeStart..itemTypeEnd-1 of totalCount (negative: endless) in content, adding
     // and recycling them as the view moves (a drag moves the content). Along the scroll axis the
-    // point at distance a is GetVector(-a); the content's anchoredPosition is its start edge seen
-    // from the view's start edge; cells sit one after another from the content's start. Each cell
-    // hears its index through SendMessage("ScrollCellIndex", index).
+    // point at distance a is GetVector(-a), and GetDimension is GetVector's inverse; the content's
+    // anchoredPosition is its start edge seen from the view's start edge; cells sit one after
+    // another from the content's start. Each cell hears its index through
+    // SendMessage("ScrollCellIndex", index).
     public abstract class LoopScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public LoopScrollPrefabSource prefabSource = new LoopScrollPrefabSource();
@@ -73,7 +74,7 @@ namespace UnityEngine.UI
 
         protected float contentSpacing
         {
-            get { return m_GridLayout != null ? GetDimension(m_GridLayout.spacing) : 0; }
+            get { return m_GridLayout != null ? Mathf.Abs(GetDimension(m_GridLayout.spacing)) : 0; }
         }
 
         // Cells side by side across the scroll axis (a grid's fixed row/column count).
@@ -100,7 +101,7 @@ namespace UnityEngine.UI
         // How far the content's start edge lies before the view's start edge.
         float Scrolled
         {
-            get { return -directionSign * GetDimension(content.anchoredPosition); }
+            get { return GetDimension(content.anchoredPosition); }
         }
 
         public void RefillCells(int offset = 0)
@@ -257,7 +258,7 @@ namespace UnityEngine.UI
         public virtual void OnDrag(PointerEventData eventData)
         {
             if (!filled || content == null) return;
-            content.anchoredPosition += GetVector(-directionSign * GetDimension(eventData.delta));
+            content.anchoredPosition += GetVector(GetDimension(eventData.delta));
             Clamp();
             Fill();
         }
