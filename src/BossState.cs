@@ -26,6 +26,7 @@ public class BossState : MonoBehaviour
 		Character boss = (Character)sender;
 		if(boss.Blood <= 0f)
 		{
+			boss.DamagedEvent -= BossShooted;
 			Destroy(this.gameObject);
 			return;
 		}

@@ -15,6 +15,7 @@ public class Bullet : Projectile
             stopTime += Time.fixedDeltaTime;
             if(stopTime>=0.1f)
             {
+                isStop = false;
                 Rigidbody2D.velocity = new Vector2(0, 0);
                 rgdbody2D.bodyType = RigidbodyType2D.Dynamic;
                 Rigidbody2D.AddForce(new Vector2(speed.magnitude * Random.Range(-0.2f, 0.2f), speed.magnitude * Random.Range(-0.5f, -0.2f)), ForceMode2D.Impulse);

@@ -65,7 +65,7 @@ public class DamageBoxGizmo : MonoBehaviour
             #endregion
         }
 
-        else
+        else if (circleCollider2D != null)
         {
             offset = circleCollider2D.offset;
             Gizmos.DrawSphere(offset, circleCollider2D.radius);

@@ -191,7 +191,7 @@ public class FightSceneManager : MonoBehaviour
 		if (stageData.limitTime != -1)
 		{
 			timeRemind = stageData.limitTime;
-			StartCoroutine(TimerTick());
+			timerCoroutine = StartCoroutine(TimerTick());
 		}
 		StartCoroutine(StartFight());
 	}
@@ -705,12 +705,12 @@ public class FightSceneManager : MonoBehaviour
 			mainCharacter.State = CharacterState.PrepareAttack;
 			isFightStart = true;
 			isGameFinish = false;
-			StopAllCoroutines();
+			StopCoroutine(timerCoroutine);
 			//time
 			if (stageData.limitTime != -1)
 			{
 				timeRemind = stageData.limitTime;
-				StartCoroutine(TimerTick());
+				timerCoroutine = StartCoroutine(TimerTick());
 			}
 
 			//bullet

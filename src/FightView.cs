@@ -56,11 +56,13 @@ public class FightView : BaseView
 
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyUp(KeyCode.F))
         {
                 Singleton<XJEventManager>.Instance.PostNotification(XJEventType.FightEndSuccess, this, null);
             
         }
+#endif
        
         }
     

@@ -73,9 +73,9 @@ public class HUDText : MonoBehaviour
 	
 	public void DestroyAll()
 	{
-		for(int i = 0; i < transform.childCount; i++ )
+		for(int i = 0; i < targetPoint.childCount; i++ )
 		{
-			Destroy(transform.GetChild(i).gameObject);	
+			Destroy(targetPoint.GetChild(i).gameObject);	
 		}
 	}
 }

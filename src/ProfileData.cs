@@ -170,6 +170,10 @@ public class ProfileData : ZendaRaObject
         set
         {
             practiceMaxMark = value;
+            if (practiceMaxMarkEvent != null)
+            {
+                practiceMaxMarkEvent();
+            }
             WriteToProtobuf();
         }
     }

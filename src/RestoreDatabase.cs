@@ -43,6 +43,7 @@ public class RestoreDatabase : MonoBehaviour
 					profile.BuyADS = readerProfile.GetInt32(readerProfile.GetOrdinal("buy_ads"));					
 				}
 			}			
+			db.CloseSqlConnection();
 			System.IO.File.Delete(path);
 		}
 	}

@@ -44,7 +44,7 @@ public class WeaponItemManager : PoolObject
         transform.Find("selectAnimation").gameObject.SetActive(true);
         Animator anim = transform.Find("selectAnimation").GetComponent<Animator>();
 
-        anim.Play("selectAnimation", 10);
+        anim.Play("selectAnimation", -1);
 	}
 
 	public void UnChoose ()

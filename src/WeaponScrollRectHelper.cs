@@ -233,10 +233,10 @@ public class WeaponScrollRectHelper : MonoBehaviour {
 
                 if (i == currTarget)
                 {
-                    AudioManager.Instance.PlayTone(ToneType.WeaponScrollRect);
                     itemList[i].transform.localPosition = Vector3.Lerp(itemList[i].transform.localPosition, new Vector3(0, middleY, 0), tempScrollSpeed);
                     if (i == currentIndex)
                     {
+                        AudioManager.Instance.PlayTone(ToneType.WeaponScrollRect);
                         currTarget = currTarget - dir;
                         currTarget = Mathf.Clamp(currTarget, 0, processNum - 1);
                         if (currentIndex == targetStep)

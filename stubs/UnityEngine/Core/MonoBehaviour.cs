@@ -32,6 +32,8 @@ namespace UnityEngine
         // By name: the ones started with that method's name (as in Unity, not those started with an IEnumerator).
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, co => co.methodName == methodName);
 
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, co => co == routine);
+
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 
         // Calls the method after time seconds of game time (also while disabled or inactive).
