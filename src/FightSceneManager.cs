@@ -191,7 +191,7 @@ public class FightSceneManager : MonoBehaviour
 		if (stageData.limitTime != -1)
 		{
 			timeRemind = stageData.limitTime;
-			StartCoroutine(TimerTick());
+			timerCoroutine = StartCoroutine(TimerTick());
 		}
 		StartCoroutine(StartFight());
 	}
@@ -580,7 +580,7 @@ public class FightSceneManager : MonoBehaviour
 
 	private void CalculateBossReward()
 	{
-		if (stageData.stageType == StageType.Boss)
+		if (stageData.stageType == StageType.Boss && boss != null)
 		{
 			rewardCoin += (1 - boss.Blood / boss.MaxBlood) * boss.ProvideCoin;
 		}
@@ -705,12 +705,12 @@ public class FightSceneManager : MonoBehaviour
 			mainCharacter.State = CharacterState.PrepareAttack;
 			isFightStart = true;
 			isGameFinish = false;
-			StopAllCoroutines();
+			StopCoroutine(timerCoroutine);
 			//time
 			if (stageData.limitTime != -1)
 			{
 				timeRemind = stageData.limitTime;
-				StartCoroutine(TimerTick());
+				timerCoroutine = StartCoroutine(TimerTick());
 			}
 
 			//bullet

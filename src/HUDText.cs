@@ -14,7 +14,7 @@ public class HUDText : MonoBehaviour
 	Text txt;
 	bool singleton;
 	float lifeCycle;
-	Color color;
+	Color color = Color.white;
 	public int fontSize = 14;
 	
 	public void Add(string text, int fontIndex, int controllerIndex,float lifeCycle = 3f, bool singleton = false)
@@ -73,9 +73,9 @@ public class HUDText : MonoBehaviour
 	
 	public void DestroyAll()
 	{
-		for(int i = 0; i < transform.childCount; i++ )
+		for(int i = 0; i < targetPoint.childCount; i++ )
 		{
-			Destroy(transform.GetChild(i).gameObject);	
+			Destroy(targetPoint.GetChild(i).gameObject);	
 		}
 	}
 }
