@@ -14,13 +14,14 @@ public class PracticeEndlessTests
         get { return GameData.Instance.dataUnion.mainCharacter; }
     }
 
-    // A touch held right of the arm, further than the aiming reach: the player walks back.
-    static void Walk(float seconds)
+    // A touch held right of the arm, further than the aiming reach: the player walks back
+    // (until the touch ends, or the system cancels it).
+    static void Walk(float seconds, bool canceled = false)
     {
         string[] arm = Host.Where("dabi0_1").Split(' ');
         Host.TouchDown(int.Parse(arm[0]) + 500, int.Parse(arm[1]) + 200);
         Host.Wait(seconds);
-        Host.TouchUp();
+        Host.TouchUp(canceled);
         Host.Wait(0.1f);
     }
 
@@ -32,6 +33,10 @@ public class PracticeEndlessTests
         Host.Click("Play_Button");
         Host.Wait(5);
         Assert.EndsWith("moveAlert \"" + Play.Text("84") + "\"", Play.Line("moveAlert"));
+        Walk(0.3f, true);
+        float x = Player.transform.position.x;
+        Host.Wait(1);
+        Assert.Equal(x, Player.transform.position.x, 3);
         Walk(4);
         Assert.Equal(-6, Player.transform.position.x, 3);
         Assert.EndsWith("attackAlert \"" + Play.Text("85") + "\"", Play.Line("attackAlert"));
