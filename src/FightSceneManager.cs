@@ -249,7 +249,7 @@ public class FightSceneManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(Random.Range(0.5f, 1.1f));
 		
-		CreateOpponent("100", new Vector3(Camera.main.transform.position.x + 5, offsetY + monsterLines[(int)2], 0), 2, CharacterType.Ragdoll);
+		CreateOpponent("100", new Vector3(Camera.main.transform.position.x + 5, offsetY + monsterLines[2], 0), 2, CharacterType.Ragdoll);
 		
 		yield return null;
 	}
@@ -287,7 +287,7 @@ public class FightSceneManager : MonoBehaviour
 		if (currMonsterNum < stageData.maxNumPerWave[currWave])
 		{
 			currIntervalTime += Time.deltaTime;
-			float interval = monsterAppearInterval[(int)currIntervalTimeIndex] ;
+			float interval = monsterAppearInterval[currIntervalTimeIndex] ;
 			
 			if (currIntervalTime >= interval)
 			{
@@ -311,7 +311,7 @@ public class FightSceneManager : MonoBehaviour
 					}
 					id = stageData.monsterRandID[Random.Range(0, stageData.monsterRandID.Length)];
 				}
-				Character monster = CreateOpponent(id, new Vector3(Camera.main.transform.position.x + 15, offsetY + monsterLines[(int)randomLayer], 0), (int)randomLayer);
+				Character monster = CreateOpponent(id, new Vector3(Camera.main.transform.position.x + 15, offsetY + monsterLines[randomLayer], 0), randomLayer);
 				currMonsterNum++;
 				currMonsterTotalNum++;
 				if (stageData.stageType == StageType.Boss)
@@ -350,7 +350,7 @@ public class FightSceneManager : MonoBehaviour
 			currBossRefreshIndex = (currBossRefreshIndex + 1) % stageData.bossAppearInterval.Length;
 			int layer = 2;
 			string id = stageData.bossRandID[Random.Range(0, stageData.bossRandID.Length)];
-			Character monster = CreateOpponent(id, new Vector3(Camera.main.transform.position.x + 15, offsetY + monsterLines[(int)layer], 0), (int)layer);
+			Character monster = CreateOpponent(id, new Vector3(Camera.main.transform.position.x + 15, offsetY + monsterLines[layer], 0), layer);
 			boss = monster;
 			XJEventManager.Instance.PostNotification(XJEventType.BossCreate, this, new BossEventArgs(boss));
 			isBossSpawn = true;
@@ -468,7 +468,7 @@ public class FightSceneManager : MonoBehaviour
 	IEnumerator BossDash()
 	{
 		yield return new WaitForSeconds(2f);
-		Character boss = CreateOpponent("2000", new Vector3(Camera.main.transform.position.x + 25, offsetY + monsterLines[(int)2], 0), 2, CharacterType.Opponent);
+		Character boss = CreateOpponent("2000", new Vector3(Camera.main.transform.position.x + 25, offsetY + monsterLines[2], 0), 2, CharacterType.Opponent);
 	}
 	#endregion
 	

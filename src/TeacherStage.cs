@@ -62,7 +62,7 @@ public class TeacherStage : MonoBehaviour {
         GameData.Instance.dataUnion.teacherStep = TeacherStep.Move;
         GameData.Instance.dataUnion.mainCharacter.FireEvent += ShootTrigger;
         GameObject teacherObj = Resources.Load ("Prefab/Teacher/Teacher") as GameObject;
-        GameObject tmp = GameObject.Instantiate (teacherObj) as GameObject;
+        GameObject tmp = GameObject.Instantiate (teacherObj);
         tmp.transform.SetParent(transform, false);
         tmp.transform.localScale = Vector3.one;
         // The prefab must contain children named Move, Attack, moveAlert, attackAlert and
