@@ -43,7 +43,6 @@ public class Arrow : Projectile
         if (parent.gameObject.layer == LayerMask.NameToLayer("Defense")) return;
         if (character.WeaponData.weaponType == WeaponType.Arrow)
         {
-            Vector3 velocity = rgdbody2D.velocity;
             transform.SetParent(parent, true);
             spriteRenderer.sortingLayerName = "opponent";
             spriteRenderer.sortingOrder = 1;

@@ -140,7 +140,7 @@ public class FightSceneManager : MonoBehaviour
 		{
 			case GameMode.PracticeMode:
 				stageData = GameData.Instance.copyDataDictionary[100 + ""];
-				TeacherStage teacherStage = gameObject.AddComponent<TeacherStage>();
+				gameObject.AddComponent<TeacherStage>();
 				StartCoroutine(SpawnRagdoll());
 				break;
 			case GameMode.BossMode:
@@ -350,8 +350,7 @@ public class FightSceneManager : MonoBehaviour
 			currBossRefreshIndex = (currBossRefreshIndex + 1) % stageData.bossAppearInterval.Length;
 			int layer = 2;
 			string id = stageData.bossRandID[Random.Range(0, stageData.bossRandID.Length)];
-			Character monster = CreateOpponent(id, new Vector3(Camera.main.transform.position.x + 15, offsetY + monsterLines[layer], 0), layer);
-			boss = monster;
+			boss = CreateOpponent(id, new Vector3(Camera.main.transform.position.x + 15, offsetY + monsterLines[layer], 0), layer);
 			XJEventManager.Instance.PostNotification(XJEventType.BossCreate, this, new BossEventArgs(boss));
 			isBossSpawn = true;
 		}
@@ -468,7 +467,7 @@ public class FightSceneManager : MonoBehaviour
 	IEnumerator BossDash()
 	{
 		yield return new WaitForSeconds(2f);
-		Character boss = CreateOpponent("2000", new Vector3(Camera.main.transform.position.x + 25, offsetY + monsterLines[2], 0), 2, CharacterType.Opponent);
+		CreateOpponent("2000", new Vector3(Camera.main.transform.position.x + 25, offsetY + monsterLines[2], 0), 2, CharacterType.Opponent);
 	}
 	#endregion
 	

@@ -62,7 +62,6 @@ public class SMDoorTransition : SMPostRenderTransition{
 	}
 
 	protected override bool Process(float elapsedTime) {
-		float timerAmount = elapsedTime;
 		return elapsedTime < duration;
 	}
 	

@@ -71,7 +71,6 @@ public class UserInput : MonoBehaviour
     Vector3 ScreenToWorld(Vector3 tAxis)
     {
         tAxis.z = CameraMove.CameraDistance;
-        Vector3 getAxis = CameraMove.Instance.MainCamera.ScreenToWorldPoint(tAxis);
-        return getAxis;
+        return CameraMove.Instance.MainCamera.ScreenToWorldPoint(tAxis);
     }
 }
