@@ -140,7 +140,7 @@ public class BuyCoinView : BaseView
         for (int i = 0; i < 20; i++)
         {
             yield return new WaitForSeconds(0.06f);
-            GameObject obj =  ResourceManager.Instance.GetObjectFromPool("View/FightScene/ParticleCoin", true, 7);
+            GameObject obj =  ResourceManager.Instance.GetObjectFromPool("View/FightScene/ParticleCoin", true, (int)PoolInfo.FightEffect);
             obj.transform.SetParent(this.transform.Find("particle"));
             obj.transform.position =  new Vector3(Random.Range(ParticleStartPositon.x - 3f, ParticleStartPositon.x + 3f),
                 Random.Range(ParticleStartPositon.y - 1.5f, ParticleStartPositon.y + 3.5f), 0f);

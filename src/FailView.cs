@@ -213,7 +213,7 @@ public class FailView : BaseView
 		for (int i = 0; i < 20; i++) {
 			yield return new WaitForSeconds (0.03f);
 
-			GameObject obj = ResourceManager.Instance.GetObjectFromPool ("View/FightScene/ParticleCoin", true, 7);
+			GameObject obj = ResourceManager.Instance.GetObjectFromPool ("View/FightScene/ParticleCoin", true, (int)PoolInfo.FightEffect);
 			obj.transform.localScale = Vector3.one * 1.5f;
 			obj.transform.SetParent (transform.Find ("particle"));
 
