@@ -31,28 +31,28 @@ public class Bullet : Projectile
         isStop = false;
         isHitDefence = false;
         gameObject.layer = LayerMask.NameToLayer("Weapon");
-        GameObject temp = null;
+        GameObject trail = null;
         switch (character.WeaponData.weaponType)
         {
             case WeaponType.Gun0:
-                temp = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_1", true, 30);
+                trail = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_1", true, 30);
                 break;
             case WeaponType.Gun1:
-                temp = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_2", true, 30);
+                trail = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_2", true, 30);
                 break;
             case WeaponType.Gun2:
-                temp = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_3", true, 30);
+                trail = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_3", true, 30);
                 break;
                 case WeaponType.Gun3:
-                temp = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_4", true, 30);
+                trail = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/zidantuowei_4", true, 30);
                 break;
         }
 
 
-        temp.transform.SetParent(transform, false);
-        temp.transform.localScale = Vector3.one;
-        temp.transform.localPosition = Vector3.zero;
-        temp.transform.Find("w").GetComponent<TrailRenderer>().sortingLayerName = "Particle";
+        trail.transform.SetParent(transform, false);
+        trail.transform.localScale = Vector3.one;
+        trail.transform.localPosition = Vector3.zero;
+        trail.transform.Find("w").GetComponent<TrailRenderer>().sortingLayerName = "Particle";
         transform.Find("sprite").localRotation = Quaternion.Euler(0, 0, -90);
     }
     protected override bool CleanProjectle()

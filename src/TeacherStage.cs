@@ -62,23 +62,23 @@ public class TeacherStage : MonoBehaviour {
         GameData.Instance.dataUnion.teacherStep = TeacherStep.Move;
         GameData.Instance.dataUnion.mainCharacter.FireEvent += ShootTrigger;
         GameObject teacherObj = Resources.Load ("Prefab/Teacher/Teacher") as GameObject;
-        GameObject tmp = GameObject.Instantiate (teacherObj);
-        tmp.transform.SetParent(transform, false);
-        tmp.transform.localScale = Vector3.one;
+        GameObject teacher = GameObject.Instantiate (teacherObj);
+        teacher.transform.SetParent(transform, false);
+        teacher.transform.localScale = Vector3.one;
         // The prefab must contain children named Move, Attack, moveAlert, attackAlert and
         // killAlert, and each alert needs a Text component, otherwise these lookups throw.
-        moveObj = tmp.transform.Find ("Move").gameObject;
-        attackObj = tmp.transform.Find ("Attack").gameObject;
+        moveObj = teacher.transform.Find ("Move").gameObject;
+        attackObj = teacher.transform.Find ("Attack").gameObject;
         dir = 1;
         stopTime = 0.6f;
         // PlayShootAnimation re-shows the shoot hint after this many seconds without a click.
         arrowShowInterval = 2.5f;
         GameData.Instance.dataUnion.teacherStep = TeacherStep.Move;
-        moveAlert = tmp.transform.Find ("moveAlert").gameObject;
+        moveAlert = teacher.transform.Find ("moveAlert").gameObject;
         moveAlert.GetComponent<Text>().text = LTLocalization.GetText ("84");
-        attackAlert = tmp.transform.Find ("attackAlert").gameObject;
+        attackAlert = teacher.transform.Find ("attackAlert").gameObject;
         attackAlert.GetComponent<Text>().text = LTLocalization.GetText ("85");
-        killAlert = tmp.transform.Find ("killAlert").gameObject;
+        killAlert = teacher.transform.Find ("killAlert").gameObject;
         killAlert.GetComponent<Text>().text = LTLocalization.GetText ("86");
         offsetArrowHand = new Vector3 (0, -30, 0);
         isLimitMove = true;
@@ -114,15 +114,15 @@ public class TeacherStage : MonoBehaviour {
 	void Step2() {
         // Holding A or the left mouse button counts as moving; the first such frame completes step
         // 1 and hides the move hint.
-        bool flag = Input.GetKey(KeyCode.A) || Input.GetMouseButton(0);
-        if (flag && !isStep1Finish) {
+        bool isMoveInput = Input.GetKey(KeyCode.A) || Input.GetMouseButton(0);
+        if (isMoveInput && !isStep1Finish) {
             Debug.Log ("the step 1 is finish");
             isStep1Finish = true;
             moveObj.SetActive (false);
             moveAlert.SetActive (false);
         }
         // Until the limit is reached, any held input keeps the move hint hidden.
-        if (flag && !isStep2Finish) {
+        if (isMoveInput && !isStep2Finish) {
             moveObj.SetActive (false);
             moveAlert.SetActive (false);
         }       

@@ -74,42 +74,42 @@ public class WeaponScrollRectHelper : MonoBehaviour {
         processNum = weaponDataList.Count;
         for (int i = 0; i < processNum; i++)
         {
-            GameObject temp = ResourceManager.Instance.GetObjectFromPool("View/HomeScene/Weapon_Item", true, 7);
-            temp.transform.SetParent(items, false);
-            temp.transform.Find("Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/Weapons/" + weaponDataList[i].weaponPic);
-            temp.transform.Find("Icon").GetComponent<Image>().SetNativeSize();
-            temp.transform.Find("selectAnimation").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/Weapons/" + weaponDataList[i].weaponPic);
-            temp.transform.Find("selectAnimation").GetComponent<Image>().SetNativeSize();
-            temp.transform.Find("redPoint").gameObject.SetActive(false);
-            WeaponItemManager wim = temp.GetComponent<WeaponItemManager>();
+            GameObject item = ResourceManager.Instance.GetObjectFromPool("View/HomeScene/Weapon_Item", true, 7);
+            item.transform.SetParent(items, false);
+            item.transform.Find("Icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/Weapons/" + weaponDataList[i].weaponPic);
+            item.transform.Find("Icon").GetComponent<Image>().SetNativeSize();
+            item.transform.Find("selectAnimation").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/Weapons/" + weaponDataList[i].weaponPic);
+            item.transform.Find("selectAnimation").GetComponent<Image>().SetNativeSize();
+            item.transform.Find("redPoint").gameObject.SetActive(false);
+            WeaponItemManager wim = item.GetComponent<WeaponItemManager>();
             if (i <= usingIndex - 1)
             {
-                temp.transform.localPosition = new Vector3(-middleSpace + (usingIndex - i - 1) * -itemSpace, 0, 0);
+                item.transform.localPosition = new Vector3(-middleSpace + (usingIndex - i - 1) * -itemSpace, 0, 0);
             }
 
             if (i == usingIndex)
             {
                 damageValue.text = weaponDataList[i].attackValue2 + string.Empty;
                 wim.Choose();
-                temp.transform.localScale = new Vector3(middleScale, middleScale, 0);
-                temp.transform.localPosition = new Vector3(0, middleY, 0);
+                item.transform.localScale = new Vector3(middleScale, middleScale, 0);
+                item.transform.localPosition = new Vector3(0, middleY, 0);
             }
 
             if (i > usingIndex)
             {
-                temp.transform.localPosition = new Vector3(middleSpace + (i - usingIndex - 1) * itemSpace, 0, 0);
+                item.transform.localPosition = new Vector3(middleSpace + (i - usingIndex - 1) * itemSpace, 0, 0);
             }
             wim.Init(weaponDataList[i].Own);
             wim.SetWeaponItemId(i);
-            temp.name = i + string.Empty;
+            item.name = i + string.Empty;
             int j = i;
-            temp.GetComponent<Button>().onClick.AddListener(() =>
+            item.GetComponent<Button>().onClick.AddListener(() =>
             {
                 if (j == currentIndex)
                 {
                     if (!weaponDataList[currentIndex].Own)
                     {
-                        choseWeaponItem = temp.GetComponent<WeaponItemManager>();
+                        choseWeaponItem = item.GetComponent<WeaponItemManager>();
                         ContextManager.Instance.Push(new BuyWeaponContext());
                         Instance.enabled = false;
                     }
@@ -117,7 +117,7 @@ public class WeaponScrollRectHelper : MonoBehaviour {
                     {
                         GameData.Instance.profileData.CurrWeaponId = this.weaponDataList[currentIndex].weaponId;
                         UnChoose();
-                        temp.GetComponent<WeaponItemManager>().Choose(); 
+                        item.GetComponent<WeaponItemManager>().Choose(); 
                     }
                 }
                 else
@@ -134,7 +134,7 @@ public class WeaponScrollRectHelper : MonoBehaviour {
                     }
                 }
             });
-            itemList.Add(temp);
+            itemList.Add(item);
         }
     }
 
