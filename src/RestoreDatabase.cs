@@ -11,12 +11,12 @@ public class RestoreDatabase : MonoBehaviour
 		if(System.IO.File.Exists(path))
 		{
 			DbAccess db = new DbAccess("Data Source=" + path);
-			using(SqliteDataReader readerProfile = db.ReadFullTable("weapon",string.Empty))
+			using(SqliteDataReader readerWeapon = db.ReadFullTable("weapon",string.Empty))
 			{
-				while(readerProfile.Read())
+				while(readerWeapon.Read())
 				{
-					string weaponId = readerProfile.GetString(readerProfile.GetOrdinal("weapon_id"));
-					bool own = (readerProfile.GetInt32(readerProfile.GetOrdinal("own")) == 0) ? false : true;
+					string weaponId = readerWeapon.GetString(readerWeapon.GetOrdinal("weapon_id"));
+					bool own = (readerWeapon.GetInt32(readerWeapon.GetOrdinal("own")) == 0) ? false : true;
 
 					// set weapon own
 					GameData.Instance.weaponDataDictionary[weaponId].Own = own;	
