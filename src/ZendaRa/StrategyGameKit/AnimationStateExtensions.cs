@@ -92,7 +92,7 @@ namespace ZendaRa.StrategyGameKit
 
             foreach (AnimationState state in System.Enum.GetValues(typeof(AnimationState)))
             {
-                animationStatesAsStrings.Add((int)state, System.Enum.GetName(typeof(AnimationState), (AnimationState)state));
+                animationStatesAsStrings.Add((int)state, System.Enum.GetName(typeof(AnimationState), state));
             }
 
         }

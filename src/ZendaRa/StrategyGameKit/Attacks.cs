@@ -47,15 +47,15 @@ namespace ZendaRa.StrategyGameKit
                                     return attacks[currentAttack].animation;
                                 }
                             
-                                return (AnimationState)((int)attacks[currentAttack].animation + 1);
+                                return attacks[currentAttack].animation + 1;
                             }
 
                             if (angle >= 15f)
                             {
-                                return (AnimationState)((int)attacks[currentAttack].animation + 2);
+                                return attacks[currentAttack].animation + 2;
                             }
                             
-                            return (AnimationState)((int)attacks[currentAttack].animation + 1);
+                            return attacks[currentAttack].animation + 1;
                         default:
                             return attacks[currentAttack].animation;
                         }

@@ -36,7 +36,7 @@ namespace ZendaRa.StrategyGameKit
 						// child holding a SpriteRenderer and a Rigidbody2D on its root; the
 						// character's weapon texture replaces that sprite.
 						GameObject deathWeapon = Resources.Load("Prefab/Weapon/deathWeapon") as GameObject;
-						GameObject theWeaon = GameObject.Instantiate (deathWeapon) as GameObject;
+						GameObject theWeaon = GameObject.Instantiate (deathWeapon);
 						theWeaon.transform.Find ("sprite").GetComponent<SpriteRenderer> ().sprite = character.WeaponData.texture;
 						theWeaon.transform.position = transform.Find ("skeleton/collider/shenzi").position;
 						

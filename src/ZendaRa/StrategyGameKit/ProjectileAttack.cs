@@ -117,7 +117,7 @@ namespace ZendaRa.StrategyGameKit
         {
             shootVector = character.rightHandBone.transform.position - fingerPosition;
             force = shootVector.magnitude;
-            force = Mathf.Clamp(force, (float)character.WeaponData.minForece, (float)character.WeaponData.maxForece);
+            force = Mathf.Clamp(force, character.WeaponData.minForece, character.WeaponData.maxForece);
 
             float angle = Quaternion.FromToRotation(shootVector, Vector3.right).eulerAngles.z;
 			if(angle > 70f && angle < 180f)
