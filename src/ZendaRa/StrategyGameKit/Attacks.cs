@@ -162,8 +162,7 @@ namespace ZendaRa.StrategyGameKit
         protected Vector3 ScreenToWorld(Vector3 tAxis)
         {
             tAxis.z = CameraMove.CameraDistance;
-            var targetPos = CameraMove.Instance.MainCamera.ScreenToWorldPoint(tAxis);
-            return targetPos;
+            return CameraMove.Instance.MainCamera.ScreenToWorldPoint(tAxis);
         }
 
         public bool IsAttacking()

@@ -54,7 +54,6 @@ namespace ZendaRa.StrategyGameKit
         #region IHurtable
         public virtual void Damage(DamageInfo info)
         {
-            Character damageCauker = info.DamageBox.Character;
             DamageBoxData boxData = info.DamageBox.DamageBoxData;
             Vector3 damageCauserPosition = info.DamageBox.transform.position;
             Vector3 targetPosition = character.transform.position;

@@ -168,8 +168,7 @@ namespace ZendaRa.StrategyGameKit
             v = q * v;
 
             var q2 = Quaternion.FromToRotation(v, shootVector);
-            var r1 = character.rightHandBone.transform;
-            r1.rotation = rightHandBaseRotation * q2;
+            character.rightHandBone.transform.rotation = rightHandBaseRotation * q2;
         }
     }
 }
