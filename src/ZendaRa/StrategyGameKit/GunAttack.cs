@@ -50,7 +50,7 @@ namespace ZendaRa.StrategyGameKit
                 }
             }
             
-            var mousePosition = Input.mousePosition;
+            var fingerPosition = Input.mousePosition;
 
             if (isAttacking)
                 return;
@@ -58,26 +58,26 @@ namespace ZendaRa.StrategyGameKit
             var dis = 0.0f;
             for (var i = 0; i < Input.touchCount; ++i)
             {
-                var t = Input.GetTouch(i);
-                mousePosition = ScreenToWorld(t.position);
+                var touch = Input.GetTouch(i);
+                fingerPosition = ScreenToWorld(touch.position);
 
                 if (character.leftArmRootBone == null)
                     return;
 
-                dis = Vector3.Distance(mousePosition, character.leftArmRootBone.transform.position);
+                dis = Vector3.Distance(fingerPosition, character.leftArmRootBone.transform.position);
 
-                switch (t.phase)
+                switch (touch.phase)
                 {
                     case TouchPhase.Began:
                         if (dis < Character.TRIGER_GAP && attackFingerId < 0)
                         {
-                            attackFingerId = t.fingerId;
-                            RotateBowAndArrow(mousePosition);
+                            attackFingerId = touch.fingerId;
+                            RotateBowAndArrow(fingerPosition);
                             attackAnimationTimer = -1;
                         }
                         break;
                     case TouchPhase.Moved:
-                        if (attackFingerId == t.fingerId)
+                        if (attackFingerId == touch.fingerId)
                         {
                             if (dis > Character.TRIGER_GAP)
                             {
@@ -87,17 +87,17 @@ namespace ZendaRa.StrategyGameKit
                             {
                                 attackReady = false;
                             }
-                            RotateBowAndArrow(mousePosition);
+                            RotateBowAndArrow(fingerPosition);
                         }
                         break;
                     case TouchPhase.Ended:
                     case TouchPhase.Canceled:
-                        if (attackFingerId == t.fingerId)
+                        if (attackFingerId == touch.fingerId)
                         {
                             attackFingerId = -1;
                             character.State = CharacterState.GroundWalk;
                             attackAnimationTimer = 0.1f;
-                            if (t.phase == TouchPhase.Canceled)
+                            if (touch.phase == TouchPhase.Canceled)
                             {
                                 attackReady = false;
                             }
@@ -109,7 +109,7 @@ namespace ZendaRa.StrategyGameKit
                         }
                         break;
                 }
-                if (attackFingerId == t.fingerId && currentAttack == -1)
+                if (attackFingerId == touch.fingerId && currentAttack == -1)
                 {
                     
                     if (character.State != CharacterState.PrepareAttack)
@@ -129,7 +129,7 @@ namespace ZendaRa.StrategyGameKit
                             animationReady = true;
                         }
                     }
-                    RotateBowAndArrow(mousePosition);
+                    RotateBowAndArrow(fingerPosition);
                 }
             }
             if (attackAnimationTimer > 0 && character.leftArmRootBone.mode == SkeletonUtilityBone.Mode.Override)
@@ -153,22 +153,22 @@ namespace ZendaRa.StrategyGameKit
 
             force = 10f;
 
-            var z = Quaternion.FromToRotation(shootVector, Vector3.right).eulerAngles.z;
-            if (z > 70 && z < 180)
+            var angle = Quaternion.FromToRotation(shootVector, Vector3.right).eulerAngles.z;
+            if (angle > 70 && angle < 180)
             {
                 shootVector = Quaternion.Euler(new Vector3(0, 0, -70f)) * Vector3.right;
             }
-            else if (z >= 180 && z < 285)
+            else if (angle >= 180 && angle < 285)
             {
                 shootVector = Quaternion.Euler(new Vector3(0, 0, 75f)) * Vector3.right;
             }
 
-            var v = Vector3.up;
-            var q = Quaternion.Euler(-00f, -0f, -45f);
-            v = q * v;
+            var defaultDirection = Vector3.up;
+            var defaultTilt = Quaternion.Euler(-00f, -0f, -45f);
+            defaultDirection = defaultTilt * defaultDirection;
 
-            var q2 = Quaternion.FromToRotation(v, shootVector);
-            character.rightHandBone.transform.rotation = rightHandBaseRotation * q2;
+            var offsetAngle = Quaternion.FromToRotation(defaultDirection, shootVector);
+            character.rightHandBone.transform.rotation = rightHandBaseRotation * offsetAngle;
         }
     }
 }

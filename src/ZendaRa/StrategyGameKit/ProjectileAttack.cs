@@ -128,8 +128,8 @@ namespace ZendaRa.StrategyGameKit
 				shootVector = Quaternion.Euler(new Vector3(0f,0f,75)) * Vector3.right;		
 			}
             //角色不同角度持弓姿势修正
-            Vector3 defaultPosition = Quaternion.Euler(0f, 0f, 45f) * Vector3.up;
-            Quaternion offsetAngle = Quaternion.FromToRotation(defaultPosition, shootVector);
+            Vector3 defaultDirection = Quaternion.Euler(0f, 0f, 45f) * Vector3.up;
+            Quaternion offsetAngle = Quaternion.FromToRotation(defaultDirection, shootVector);
             character.rightHandBone.transform.rotation = rightHandBaseRotation * offsetAngle;
         }
     }
