@@ -159,10 +159,10 @@ namespace ZendaRa.StrategyGameKit
             character.FinishedAttack();
         }
 
-        protected Vector3 ScreenToWorld(Vector3 tAxis)
+        protected Vector3 ScreenToWorld(Vector3 screenPosition)
         {
-            tAxis.z = CameraMove.CameraDistance;
-            return CameraMove.Instance.MainCamera.ScreenToWorldPoint(tAxis);
+            screenPosition.z = CameraMove.CameraDistance;
+            return CameraMove.Instance.MainCamera.ScreenToWorldPoint(screenPosition);
         }
 
         public bool IsAttacking()
@@ -356,7 +356,7 @@ namespace ZendaRa.StrategyGameKit
                         , character.transform, character.LastFacedDirection);
 
                     Vector3
-                        sv = shootVector.normalized * (force * ForceFractor);
+                        shootVelocity = shootVector.normalized * (force * ForceFractor);
                     Quaternion rotation = Quaternion.FromToRotation(Vector3.right, shootVector);
                     Vector3 basePosition = character.rightHandBone.transform.position;
                     int index = 0;
@@ -376,7 +376,7 @@ namespace ZendaRa.StrategyGameKit
                                 {
                                     index = z - (multiNum - 1) / 2;
                                     angle = attackData.diffuseAngle;
-                                    sv = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * sv.magnitude;
+                                    shootVelocity = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * shootVelocity.magnitude;
                                     basePosition = character.spearPointTransform.position + new Vector3(offsetX,0,0);
                                 }
                                 break;
@@ -385,7 +385,7 @@ namespace ZendaRa.StrategyGameKit
                                 {
                                     index = z - (multiNum - 1) / 2;
                                     angle = attackData.diffuseAngle;
-                                    sv = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * sv.magnitude;
+                                    shootVelocity = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * shootVelocity.magnitude;
                                     
                                     basePosition = character.spearPointTransform.position;
                                 }
@@ -419,7 +419,7 @@ namespace ZendaRa.StrategyGameKit
                                 {
                                     index = z - (multiNum - 1) / 2;
                                     angle = attackData.diffuseAngle;
-                                    sv = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * sv.magnitude;
+                                    shootVelocity = Quaternion.Euler(0, 0, index * angle) * rotation * Vector3.right * shootVelocity.magnitude;
                                     
                                     basePosition = character.gunPointTransform2.position;
                                     ParticleManager.Instance.PlayEffect(ParticleType.SparkyMuzzleFire, character.gunPointTransform2.position,
@@ -444,7 +444,7 @@ namespace ZendaRa.StrategyGameKit
                                 break;
                         }
 
-                        Projectile.CreateProjectile(projectileData, character, basePosition, sv, character.LastFacedDirection);
+                        Projectile.CreateProjectile(projectileData, character, basePosition, shootVelocity, character.LastFacedDirection);
                         if (intervalTime> 0.0f )
                         {
                             yield return new WaitForSeconds(intervalTime);
