@@ -120,7 +120,7 @@ namespace ZendaRa.StrategyGameKit
 
             skeletonAnimation.AnimationName = animationName;
 
-            AttackData tmp = null;
+            AttackData attackData = null;
             // Each case reads the duration of the entry now on track 0, which is the animation
             // just set, and waits that long before notifying the character.
             switch (args.State) {
@@ -131,19 +131,19 @@ namespace ZendaRa.StrategyGameKit
                 case AnimationState.attacking_gun3:
                     // Gun and bow attacks wait for several plays of the clip: a 0.4 s clip with
                     // continuityShootTime 3 ends the attack after 1.2 s.
-                    tmp = character.Attacks.CurrentAttackData;
-                    StartCoroutine (CountAnimationStop (skeletonAnimation.state.GetCurrent (0).animation.duration * tmp.continuityShootTime));
+                    attackData = character.Attacks.CurrentAttackData;
+                    StartCoroutine (CountAnimationStop (skeletonAnimation.state.GetCurrent (0).animation.duration * attackData.continuityShootTime));
                     break;
                 case AnimationState.attacking_projectile0:
                 case AnimationState.attacking_projectile1:
                 case AnimationState.attacking_projectile2:
-                    tmp = character.Attacks.CurrentAttackData;
+                    attackData = character.Attacks.CurrentAttackData;
                     WeaponType type = character.WeaponData.weaponType;
                     // Spears scale by continuityShootTime and end 0.27 s early (0.5 s × 2 − 0.27 =
                     // 0.73 s). Other projectile weapons end 0.15 s before a single play finishes
-                    // and do not use tmp.
+                    // and do not use attackData.
                     if (type == WeaponType.Spear){
-                        StartCoroutine(CountAnimationStop(skeletonAnimation.state.GetCurrent(0).animation.duration * tmp.continuityShootTime - 0.27f));
+                        StartCoroutine(CountAnimationStop(skeletonAnimation.state.GetCurrent(0).animation.duration * attackData.continuityShootTime - 0.27f));
                     } else {
                         StartCoroutine(CountAnimationStop(skeletonAnimation.state.GetCurrent(0).animation.duration - 0.15f));
                     }

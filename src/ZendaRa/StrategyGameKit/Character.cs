@@ -945,12 +945,12 @@ namespace ZendaRa.StrategyGameKit
 
             GroundLayer = -1;
             grounded = false;
-            RaycastHit2D h = footCollider.GetRaycastHit();
+            RaycastHit2D hit = footCollider.GetRaycastHit();
             
 
-            if (h.collider != null)
+            if (hit.collider != null)
             {
-                float currentOffset = (h.fraction) * (footCollider.Length + footCollider.LookAhead) - footCollider.Length;
+                float currentOffset = (hit.fraction) * (footCollider.Length + footCollider.LookAhead) - footCollider.Length;
 
                 if (currentOffset < offset)
                 {
@@ -966,7 +966,7 @@ namespace ZendaRa.StrategyGameKit
                         yTransformMagnitude = currentOffset;
                     }
 
-                    GroundLayer = h.collider.gameObject.layer;
+                    GroundLayer = hit.collider.gameObject.layer;
                 }
             }
 

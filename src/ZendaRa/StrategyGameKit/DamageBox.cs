@@ -181,13 +181,13 @@ namespace ZendaRa.StrategyGameKit
         public static void CreateDamageBox(DamageBoxData damageBoxData, Character character
             , Vector3 basePosition, int direction, Vector3 projectileVelocity, ProjectileData projectileData = null, CharacterHurtBox hurtBox= null)
         {
-            var ob = ResourceManager.Instance.GetObjectFromPool("damage_box",
+            var damageBoxObj = ResourceManager.Instance.GetObjectFromPool("damage_box",
                 true, 5, typeof(DamageBox), true);
-            if (ob != null)
+            if (damageBoxObj != null)
             {
-                ob.transform.position = basePosition + new Vector3(direction * damageBoxData.offset.x
+                damageBoxObj.transform.position = basePosition + new Vector3(direction * damageBoxData.offset.x
                                             , damageBoxData.offset.y, damageBoxData.offset.z);
-                ob.GetComponent<DamageBox>().Init(damageBoxData, character, projectileVelocity, projectileData, hurtBox);
+                damageBoxObj.GetComponent<DamageBox>().Init(damageBoxData, character, projectileVelocity, projectileData, hurtBox);
             }
         }
     }

@@ -33,15 +33,15 @@ namespace ZendaRa.StrategyGameKit
 				public override AnimationState AnimationState {
 						get {
 								
-								AnimationState state1 = AnimationState.opponent_walk;
+								AnimationState animationState = AnimationState.opponent_walk;
 								if (character.moveDirection.groundType == GroundMovementType.GroundRun
 										|| character.moveDirection.groundType == GroundMovementType.GroundUpDownShift) {
-										state1 = AnimationState.opponent_run;
+										animationState = AnimationState.opponent_run;
 								}
 								if (character.moveDirection.groundType == GroundMovementType.GroundStop) {
-									state1 = AnimationState.opponent_tou_shouji;
+									animationState = AnimationState.opponent_tou_shouji;
 								}
-								return state1;
+								return animationState;
 						}
 				}
 		

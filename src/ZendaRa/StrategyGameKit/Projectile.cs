@@ -128,12 +128,12 @@ namespace ZendaRa.StrategyGameKit
 	            ResourceManager.Instance.ReturnObjectToPool(this.gameObject);
 	            return;
             }
-            int res = 0;
+            int hitCount = 0;
 
 			switch (projectileData.boxType)
             {
                 case BoxType.Square:
-                    res = Physics2D.BoxCastNonAlloc(
+                    hitCount = Physics2D.BoxCastNonAlloc(
                         new Vector2(transform.position.x, transform.position.y),
                         projectileData.boxSize,
                         0f,
@@ -144,7 +144,7 @@ namespace ZendaRa.StrategyGameKit
 
 		            break;
                 case BoxType.Circle:
-                    res = Physics2D.CircleCastNonAlloc(
+                    hitCount = Physics2D.CircleCastNonAlloc(
                         new Vector2(transform.position.x, transform.position.y), 
                         projectileData.boxSize.x / 2f, 
                         Vector2.zero, 
@@ -154,13 +154,13 @@ namespace ZendaRa.StrategyGameKit
 		            break;
             }
 
-			if(res <= 0)
+			if(hitCount <= 0)
 				return;
 
 		    int instanceId = 0;
 		    GameObject collidedObj = null;
 
-            for (int i = 0; i < res; i++)
+            for (int i = 0; i < hitCount; i++)
             {
                 collidedObj = raycastHit2DArray[i].collider.gameObject;
 
