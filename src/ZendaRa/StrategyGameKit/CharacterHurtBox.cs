@@ -61,12 +61,12 @@ namespace ZendaRa.StrategyGameKit
             // The value is -1 when the causer is to the right of the target. For example, a causer
             // at x=5 and a target at x=3 give -1, which pushes the target left; the effect below
             // is flipped to face the causer.
-            int damageBlurDirection = damageCauserPosition.x > targetPosition.x ? -1 : 1;
+            int pushDirection = damageCauserPosition.x > targetPosition.x ? -1 : 1;
 
             #region Hit effect
             if (boxData.targetShift > 0.0f)
             {
-                character.PushCharacter(boxData.targetShift, boxData.targetShiftTime, damageBlurDirection);
+                character.PushCharacter(boxData.targetShift, boxData.targetShiftTime, pushDirection);
             }
 
             // Defense parts take the push but spawn no hit effect.
@@ -75,13 +75,13 @@ namespace ZendaRa.StrategyGameKit
                 if (character.CharacterType == CharacterType.Ragdoll)
                 {
                     GameObject go = ParticleManager.Instance.PlayEffect
-                        (ParticleType.Clastic, damageCauserPosition, character.transform, -damageBlurDirection);
+                        (ParticleType.Clastic, damageCauserPosition, character.transform, -pushDirection);
                     effectList.Add(go);
                 }
                 else
                 {
                     GameObject go = ParticleManager.Instance.PlayEffect
-                        (info.DamageBox.DamageBoxData.targetEffectId, damageCauserPosition, character.transform, -damageBlurDirection);
+                        (info.DamageBox.DamageBoxData.targetEffectId, damageCauserPosition, character.transform, -pushDirection);
                     effectList.Add(go);
                 }
             }

@@ -161,11 +161,11 @@ namespace ZendaRa.StrategyGameKit
         protected void DealWithBuffIfExist(Character character)
         {
             Buff newBuff = null;
-            string oldBuffId = damageBoxData.buffId;
+            string buffId = damageBoxData.buffId;
             Dictionary<string, BuffData> dic = GameData.Instance.buffDataDictionary;
-            if (dic.ContainsKey(oldBuffId))
+            if (dic.ContainsKey(buffId))
             {
-                BuffData buffData = dic[oldBuffId];
+                BuffData buffData = dic[buffId];
                 if (buffData.buffType == BuffType.Cure)
                 {
                     newBuff = character.gameObject.AddComponent<BuffCure>();
