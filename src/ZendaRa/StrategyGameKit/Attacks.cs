@@ -283,8 +283,8 @@ namespace ZendaRa.StrategyGameKit
                 var sprite =  item.transform.Find("sprite").GetComponent<SpriteRenderer>();
                 item.transform.position = shootPos;
 
-                var itemGap= 1.0f;
-                item.transform.localScale = new Vector3(1, 1, 1) * itemGap;
+                var itemScale= 1.0f;
+                item.transform.localScale = new Vector3(1, 1, 1) * itemScale;
 
                 var sortingLayerName = "GroundLine2";
                 sprite.sortingLayerName = sortingLayerName;
