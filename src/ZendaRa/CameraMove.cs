@@ -133,7 +133,7 @@ namespace ZendaRa
 
             cameraPositionZ = this.transform.localPosition.z;
             this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, cameraPositionZ);
-            orthFractor = (float)Screen.height / (float)Screen.width * 0.5f;
+            orthFractor = (float)Screen.height / Screen.width * 0.5f;
 
             // World height is twice the orthographic half-height, and width follows from the
             // aspect; size 5 at 16:9 gives 10 by about 17.78 units. These values are captured once
@@ -163,7 +163,7 @@ namespace ZendaRa
 
                         // Eases the size toward orthSize, which SetOrthSize may raise and
                         // SetCameraMode resets to the minimum.
-                        mainCamera.orthographicSize = Mathf.Lerp(mainCamera.orthographicSize, (float)orthSize, (float)moveToPlayerConfig.speedLerp);
+                        mainCamera.orthographicSize = Mathf.Lerp(mainCamera.orthographicSize, orthSize, moveToPlayerConfig.speedLerp);
                         // Maps the size onto 0..1 across orthogMin..orthogMax; with a band of
                         // 5..8, size 6.5 gives 0.5.
                         var valueFactor = (mainCamera.orthographicSize - moveToPlayerConfig.orthogMin) / (moveToPlayerConfig.orthogMax - moveToPlayerConfig.orthogMin);
@@ -206,7 +206,7 @@ namespace ZendaRa
                         this.transform.position = Vector3.Lerp(this.transform.localPosition, new Vector3(targetPositionX, cameraPenitionY, cameraPositionZ), zoomConfig.zoomSpeed);
                     }
                     // 摄像机大小
-                    mainCamera.orthographicSize = Mathf.Lerp(mainCamera.orthographicSize, (float)zoomConfig.orthogMin, zoomConfig.zoomSpeed);
+                    mainCamera.orthographicSize = Mathf.Lerp(mainCamera.orthographicSize, zoomConfig.orthogMin, zoomConfig.zoomSpeed);
                     // 时间缩放
                     Time.timeScale = Mathf.Lerp(Time.timeScale, zoomConfig.timeScale, zoomConfig.zoomSpeed);
                     break;

@@ -127,7 +127,7 @@ namespace ZendaRa{
                 throw new ArgumentException("no transition prefab found at path " + transitionPrefab);
             }
             
-            GameObject instanceTransition = (GameObject)GameObject.Instantiate(prefab);
+            GameObject instanceTransition = GameObject.Instantiate(prefab);
             SMTransition transition = instanceTransition.GetComponent<SMTransition>();
             
             if (transition == null) {
@@ -154,7 +154,7 @@ namespace ZendaRa{
                 throw new ArgumentException("no transition prefab found at path " + transitionPrefab);
             }
 
-            GameObject instanceTransition = (GameObject)GameObject.Instantiate(prefab);
+            GameObject instanceTransition = GameObject.Instantiate(prefab);
             SMTilesTransition transition = instanceTransition.GetComponent<SMTilesTransition>();
             
             transition.preferredTileSize = new Vector2(Screen.width / 8, Screen.width / 8);

@@ -31,7 +31,7 @@ namespace ZendaRa
 	    /// <returns>pointer to new transform</returns>
 	    public static Transform AddChildFromPrefab(this Transform trans, Transform prefab, string name = null)
 	    {
-	        var result = Object.Instantiate(prefab) as Transform;
+	        var result = Object.Instantiate(prefab);
 	        // Passing false keeps the prefab's local position, rotation and scale relative to the
 	        // new parent.
 	        result.SetParent(trans, false);

@@ -107,7 +107,7 @@ namespace ZendaRa
         {
             InitNotificationStatus();
             StartCoroutine(DoInitFramework());
-            Utility.DeviceAspect = (float)Screen.width / (float)Screen.height;
+            Utility.DeviceAspect = (float)Screen.width / Screen.height;
         }
 
         public void InitGlobalValue()
