@@ -252,7 +252,6 @@ namespace ZendaRa
 
         IEnumerator SetCameraShake()
         {
-            var preSize = mainCamera.orthographicSize;
             SetCameraMode(CameraMode.Shake);
             // WaitForSeconds uses scaled time, so a lowered Time.timeScale makes the shake last
             // longer in real time.

@@ -25,8 +25,7 @@ namespace ZendaRa
             }
             catch (System.Exception e)
             {
-                string temp = e.ToString();
-                UnityEngine.Debug.Log(temp);
+                UnityEngine.Debug.Log(e.ToString());
                 throw;
             }
         }
@@ -74,8 +73,7 @@ namespace ZendaRa
             using (dbCommand = dbConnection.CreateCommand())
             {
                 dbCommand.CommandText = sqlQuery;
-                int res = dbCommand.ExecuteNonQuery();
-                return res;
+                return dbCommand.ExecuteNonQuery();
             }
         }
 
@@ -88,8 +86,7 @@ namespace ZendaRa
                 {
                     dbCommand.Parameters.AddWithValue("@p" + i, values[i] ?? string.Empty);
                 }
-                int res = dbCommand.ExecuteNonQuery();
-                return res;
+                return dbCommand.ExecuteNonQuery();
             }
         }
 

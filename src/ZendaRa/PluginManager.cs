@@ -126,8 +126,7 @@ namespace ZendaRa{
 		}
 
 		public void SubmitScore(int score){
-			string LeaderID = string.Empty;
-			LeaderID = ZendaRaData.Instance.pluginManagerConfig.androidLeaderBoardKey;
+			string LeaderID = ZendaRaData.Instance.pluginManagerConfig.androidLeaderBoardKey;
 			if (Social.localUser.authenticated)
 			{
 				Social.ReportScore(score, LeaderID, (bool success) =>
