@@ -87,9 +87,9 @@ namespace ZendaRa
         public void Refresh()
         {
             int timestamp = TimeManager.Instance.TimeStamp;
-            int staTime = PlayerPrefs.GetInt(keyTimeStamp);
+            int lastClaimTime = PlayerPrefs.GetInt(keyTimeStamp);
 
-            int offset = timestamp - staTime;
+            int offset = timestamp - lastClaimTime;
             // The timer is ready once a full period has elapsed. For example, with a period of
             // 3600, exactly 3600 elapsed seconds already counts as ready.
             if (offset >= period)
@@ -122,11 +122,11 @@ namespace ZendaRa
         public int GetTimeToClaim()
         {
             int timestamp = TimeManager.Instance.TimeStamp;
-            int staTime = PlayerPrefs.GetInt(keyTimeStamp);
+            int lastClaimTime = PlayerPrefs.GetInt(keyTimeStamp);
 
             // For example, a period of 3600 claimed 1000 seconds ago leaves 2600. Overdue timers
             // report 0 instead of a negative value.
-            int remain = period - (timestamp - staTime);
+            int remain = period - (timestamp - lastClaimTime);
             return (remain > 0) ? remain : 0;
         }
     }

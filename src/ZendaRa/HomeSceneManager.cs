@@ -18,13 +18,13 @@ namespace ZendaRa
         }
 
 
-        void LoadEventSuccess(LoadEvenetType obj)
+        void LoadEventSuccess(LoadEvenetType eventType)
         {
-            if (obj == LoadEvenetType.START_LOADING)
+            if (eventType == LoadEvenetType.START_LOADING)
             {
                 Init();
             }
-            else if (obj == LoadEvenetType.NETWORK_TIMEOUT)
+            else if (eventType == LoadEvenetType.NETWORK_TIMEOUT)
             {
 
             }

@@ -177,10 +177,10 @@ namespace ZendaRa
             // path loads, so assets load one at a time in array order.
             foreach (var path in gameDataToLoad)
             {
-                ResourceRequest rr = Resources.LoadAsync(path);
-                yield return rr;
-                var wso = rr.asset as XJScriptableObject;
-                wso.Init();
+                ResourceRequest request = Resources.LoadAsync(path);
+                yield return request;
+                var dataAsset = request.asset as XJScriptableObject;
+                dataAsset.Init();
                 // Spreads 0.1 of progress over the paths; with 4 paths, each adds 0.025.
                 progress += 0.1f / gameDataToLoad.Length;
             }
